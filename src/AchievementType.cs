@@ -1,0 +1,7 @@
+public enum AchievementType
+{
+    /// <summary>
+    /// Values follow declaration order from 0.
+    /// </summary>
+    Life,Adventure,Collect,Hunting
+}

@@ -1,0 +1,10 @@
+public class OnBossDie
+{
+    /// <summary>
+    /// Killing a boss opens the random shop.
+    /// </summary>
+    public static void Main(EnemyUnit Boss)
+    {
+        GameRamdomShop_Home.Cast();
+    }
+}
