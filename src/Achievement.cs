@@ -2,13 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum AchievementType
-{
-    All,
-    Tec,
-    Monster,
-    Adventure
-}
 public class Data_Achievement : ScriptableObject
 {
     public InformationCollection IC;

@@ -21,7 +21,7 @@ public class AffixTable : ScriptableObject
 
 		int i;
 		for (i = 0; i < cnt ; i++) {
-			LevelDice<GameAffix> ld = new LevelDice<GameAffix>();
+			WeightDice<GameAffix> ld = new WeightDice<GameAffix>();
 
 			foreach(Affix a in Table)
 			{

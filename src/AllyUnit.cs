@@ -52,7 +52,7 @@ public class AllyUnit : TargetableObject
 	{
 		if (!enabled)
 			return;
-		projection.Move(pos, true, time, updateLayer: true);
+		projection.Move(pos, true, time, true);
 		StartCoroutine(MoveSpeed(time));
 	}
 
@@ -93,7 +93,7 @@ public class AllyUnit : TargetableObject
 		{
 			if (Game.isGameStart)
 				AI.Stop();
-			else if (Game.WinState == Game.WinOrLose.Win)
+			else if (Game.WinState == BattleWinState.Happy)
 				AI.OnForcedEvent("Win_Happy");
 			else
 				AI.OnForcedEvent("Win_Cry");

@@ -94,7 +94,7 @@ public class ArmyInstance
     {
         ID = (int)NodeXml.GetNodeVal(xml, "ID");
         Base = ArmySystem.GetClassByID((int)NodeXml.GetNodeVal(xml, "Base"));
-        XmlNodeList affixes = NodeXml.GetNodes(xml, "AffixLs/Affix");
+        List<XmlNode> affixes = NodeXml.GetNodes(xml, "AffixLs/Affix");
         foreach (XmlNode node in affixes)
         {
             GameAffixInstance affix = new GameAffixInstance(node);

@@ -76,6 +76,14 @@ public class AttackProjection : Projection
 	/// Called on the prefab; the pooled copy gets this shot's values while prefab fields such as
 	/// Tags and AttackRange come from the pool object.
 	/// </summary>
+	public AttackProjection CreateAI(GameAI who, Vector3 start, Vector3 end, Damage dmg)
+	{
+		return CreateAI(who, start, end, dmg, 0, Vector3.zero, null, 0);
+	}
+	public AttackProjection CreateAI(GameAI who, Vector3 start, Vector3 end, Damage dmg, float konkBack, Vector3 AddForce, GameUnitState AttachState, float AttachStateRate)
+	{
+		return CreateAI(who, start, end, dmg, konkBack, AddForce, AttachState, AttachStateRate, SpecialEfficacy, TriggerFactor);
+	}
 	public virtual AttackProjection CreateAI(GameAI who, Vector3 start, Vector3 end, Damage dmg, float konkBack, Vector3 AddForce, GameUnitState AttachState, float AttachStateRate, bool isSpecialEfficacy, float triggerFactor)
 	{
 		GameObject gameObject = ObjectPool.Create(base.gameObject, start);

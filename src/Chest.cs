@@ -35,7 +35,7 @@ public class Chest : TouchableObject {
 		if(col!=null)GetComponent<BoxCollider2D>().enabled =false;
 		isOpen = true;
 		Sound.Play("Chest");
-		LevelDice<ChestDropSub>Dices = new LevelDice<ChestDropSub>();
+		WeightDice<ChestDropSub>Dices = new WeightDice<ChestDropSub>();
 		foreach (var i in GetComponentsInChildren<ChestDropSub>()) {
 			Dices.Add(i,i.Weigth);
 		}

@@ -57,7 +57,7 @@ public class Data_ItemEgg : Data_Item
     /// </summary>
     public Data_Unit GetTroop()
     {
-        LevelDice<Data_Unit> Ran = new LevelDice<Data_Unit>();
+        WeightDice<Data_Unit> Ran = new WeightDice<Data_Unit>();
         foreach(Troop troop in Troops)
         {
             Ran.Add(troop.troop, troop.weight);

@@ -120,7 +120,7 @@ public class Data_Stage : MonoBehaviour
         public List<Chest> CreateObject;
         public GameObject GetObject()
         {
-            LevelDice<GameObject> obj = new LevelDice<GameObject>();
+            WeightDice<GameObject> obj = new WeightDice<GameObject>();
             foreach(Chest chest in CreateObject)
             {
                 obj.Add(chest.ChestObject, chest.Weight);
@@ -145,7 +145,7 @@ public class Data_Stage : MonoBehaviour
         StageEvent[] lis = GetComponentsInChildren<StageEvent>(true);
         foreach (StageEvent se in lis)
         {
-            StageEvent cse = se.CopyComponent(StageEventObject);
+            StageEvent cse = ComponentUtility.CopyComponent(se, StageEventObject);
             cse.LoadStage(this);
         }
     }
@@ -207,7 +207,7 @@ public class Data_Stage : MonoBehaviour
         foreach (var prop in PropObjects)
         {
             // Only props for this stage level, or marked for all levels, spawn.
-            if (prop.SpawnLevel != StageLevel.all && prop.SpawnLevel != (StageLevel)StageLv)
+            if (prop.SpawnLevel != StageLevel.All && prop.SpawnLevel != (StageLevel)StageLv)
             {
                 continue;
             }
@@ -242,7 +242,7 @@ public class Data_Stage : MonoBehaviour
         
         foreach (ChestObj chest in GameChests)
         {
-            if (chest.SpawnLevel != StageLevel.all && chest.SpawnLevel != (StageLevel)StageLv)
+            if (chest.SpawnLevel != StageLevel.All && chest.SpawnLevel != (StageLevel)StageLv)
             {
                 continue;
             }

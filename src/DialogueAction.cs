@@ -29,7 +29,7 @@ public class Drama:MonoBehaviour{
 
 		foreach(var i in GetComponentsInChildren<DramaActor>()){
 			// Bottom-left corner of the visible area in world units.
-			var pos = (Vector2)(StageCamera.main.transform.position - ViewInfo.ScreenWorldSize/2);
+			var pos = (Vector2)StageCamera.main.transform.position - ViewInfo.ScreenWorldSize/2;
 			var x   = pos.x + ViewInfo.ScreenWorldSize.x * i.StartPos.x;
 			// StartPos is a screen fraction; height starts 2 units up, e.g. screen height 10 and
 			// StartPos.y 0.5 give y 6.

@@ -30,6 +30,10 @@ public class ExplosionBase : OPObject
 
     protected float TriggerFactor = 1;
 
+    public virtual GameObject CreateAI(TargetableObject who, Vector3 pos, Damage dmg)
+    {
+        return CreateAI(who, pos, dmg, 0, Vector3.zero);
+    }
     public virtual GameObject CreateAI(TargetableObject who,Vector3 pos, Damage dmg, float konkback,Vector3 AddForce )
     {
         return CreateAI(who , pos, dmg, konkback, AddForce,null,0);

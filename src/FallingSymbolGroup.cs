@@ -35,7 +35,7 @@ public class FallingSymbolGroup : MonoBehaviour
                 FallingSymbolQueue hh = tt;
                 // A note counts as 1, and any other type except a link tail counts as length plus
                 // 1; tails add nothing.
-                if (hh.type == FallingSymbolType.Note)
+                if (hh.type == FallingSymbolType.Single)
                     length++;
                 else if (hh.type != FallingSymbolType.LinkTail)
                     length += hh.length + 1;
@@ -75,7 +75,7 @@ public class FallingSymbolGroup : MonoBehaviour
                 FallingSymbolQueue tt = symbols[Random.Range(0, symbols.Count)].Clone();
 
                 // Only a note placed first keeps length 1; every other pick gets a random length.
-                if(tt.type == FallingSymbolType.Note && ls.Count == 0)
+                if(tt.type == FallingSymbolType.Single && ls.Count == 0)
                 {
                     tt.length = 1;
                 }

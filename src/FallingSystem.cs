@@ -217,6 +217,12 @@ public class FallingSystem : MonoBehaviour
         _isPlay = false;
     }
 
+    // Ends the round without firing the pending group's end event (there is no value to send).
+    public void Stop()
+    {
+        GroupRespond = null;
+        Stop(null);
+    }
     public void Stop(GameUnitValue val)
     {        
         // OnFallingEnd runs only once per group, because GroupRespond is set to null straight
@@ -264,6 +270,10 @@ public class FallingSystem : MonoBehaviour
         return AddSymbolGroup(Group, true, null, null, MsgObj, SendMsg);
     }
 
+    public FallingSymbolRespond AddSymbolGroup(FallingSymbolGroup Group, bool isFirst, GameUnitValue val, Data_Skill skill)
+    {
+        return AddSymbolGroup(Group, isFirst, val, skill, null, string.Empty);
+    }
     public FallingSymbolRespond AddSymbolGroup(FallingSymbolGroup Group, bool isFirst, GameUnitValue val, Data_Skill skill, GameObject eventObj, string eventStr)
     {
         // In teach mode the passed group is replaced, so the caller's group and skill timing are

@@ -20,7 +20,7 @@ public class GameAIAction_MakeFood : GameAIAction
             int counter = Random.Range(FoodMin, FoodMax);
             for (int i = 0; i < counter; i++)
             {
-                FoodSystem.CreateFood(ai.Position + offset);
+                FoodSystem.CreateFood(ai.Position + (Vector2)offset);
             }
         }
 

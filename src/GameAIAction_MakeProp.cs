@@ -17,7 +17,7 @@ public class GameAIAction_MakeProp : GameAIAction
         if (Random.Range(0f, 1f) < rate)
         {
             Vector3 offset = new Vector3(ai.pj.FaceForward.x * OffestForward, OffestUp, 0);
-            GameObject obj = PropSystem.AddObject(Prop.gameObject, ai.Position + offset, true);
+            GameObject obj = PropSystem.AddObject(Prop.gameObject, ai.Position + (Vector2)offset, true);
 
             Projection proj = obj.GetComponent<Projection>();
             if (proj != null)

@@ -50,6 +50,10 @@ public class GameAISystem : MonoBehaviour {
 	}
 	
 	
+	public static List<GameAI> GetOurGroupAI(GameAI ai, float Distance)
+	{
+		return GetOurGroupAI(ai, Distance, false);
+	}
 	public static List<GameAI> GetOurGroupAI(GameAI ai, float Distance, bool ContaionThis)
     {
         var f = GetOurList(ai.Group);

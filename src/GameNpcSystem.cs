@@ -16,7 +16,7 @@ public class GameNpcSystem : MonoBehaviour {
 		// A stage shorter than the screen is spread over the screen width instead.
 		float StgLength = Mathf.Max( stage.Length , hw);
 		foreach(Data_Stage.OtherObj OtherObj in stage.StageNpcs){
-			if(OtherObj.SpawnLevel != StageEnemyInfo.Level.Norm && OtherObj.SpawnLevel != StageLv)
+			if(OtherObj.SpawnLevel != StageLevel.All && OtherObj.SpawnLevel != (StageLevel)StageLv)
 				continue;
 			if(Random.Range(0f,1f)>OtherObj.SpawnRate)continue;
 

@@ -106,7 +106,7 @@ public class AffixRate
     }
     public static int NumDice(float[] arr)
     {
-        LevelDice<int> dice = new LevelDice<int>();
+        WeightDice<int> dice = new WeightDice<int>();
         for (int i = 0; i < arr.Length; i++)
         {
             // The array index is the value drawn, weighted by the entry.

@@ -284,7 +284,7 @@ public class ItemSystem : MonoBehaviour {
 
 	public static NodeXml XmlData(){
 		List<NodeXml> ls = new List<NodeXml>();
-		foreach (ItemInstance item in Items){
+		foreach (ItemInstance item in ItemSystem.Items){
 			ls.Add(item.XmlData());
 		}
 		

@@ -549,7 +549,7 @@ public class MissionReward_EquipBox : MissionReward {
 	/// is upgraded before it is stored. Its name and icon are kept for display.
 	/// </summary>
 	public override IEnumerator GetReward (){
-		var dice = new LevelDice<Data_Equip>();
+		var dice = new WeightDice<Data_Equip>();
 		foreach(GetEquip e in GetEquips){
 			dice.Add(e.Equip,e.Rate);
 		}

@@ -27,7 +27,7 @@ public class NPC_Businessman : TouchableObject {
     void LoadItemGoods()
     {
 
-        var itemStoreLs = new LevelDice<Shop_Goods_Item>();
+        var itemStoreLs = new WeightDice<Shop_Goods_Item>();
 
 
         // Inactive children are included, so disabled goods templates still count.
@@ -53,7 +53,7 @@ public class NPC_Businessman : TouchableObject {
         if (Random.Range(0f, 1f) > HeroG_GameRate.StoreEquipRate())
             return;
 
-        var equipStoreLs = new LevelDice<Shop_Goods_Equip>();
+        var equipStoreLs = new WeightDice<Shop_Goods_Equip>();
 
         Shop_Goods_Equip[] ls = GetComponentsInChildren<Shop_Goods_Equip>(true);
         foreach (var item in ls)

@@ -133,6 +133,10 @@ public class Projection : OPObject
             DynamicEvent.Remove(dynamic);
         }
     }
+    public void AddForce(Vector3 force, float speed, float resistance)
+    {
+        AddForce(force, speed, resistance, 1);
+    }
     public void AddForce(Vector3 force, float speed, float resistance, float time)
     {
         time = Mathf.Max(time, 0.0001f);

@@ -67,6 +67,8 @@ public class Server_Link : MonoBehaviour
             port = "16854";
             Debug.Log("Demo");
         }
+        hostIP = System.Environment.GetEnvironmentVariable("GAME_SERVER_HOST") ?? hostIP;
+        port = System.Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? port;
         IPAddress ip = IPAddress.Parse(hostIP);
 
         IPEndPoint serverip = new IPEndPoint(ip, int.Parse(port));

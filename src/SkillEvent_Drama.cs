@@ -12,7 +12,7 @@ public class SkillEvent_Drama:SkillEvent {
 	public override void DoEvent (GameUnitValue val, float DamageScale)
 	{
 		// Picks one DramaCast by its weight and plays only that one.
-		LevelDice<DramaCast>  dice = new LevelDice<DramaCast> ();
+		WeightDice<DramaCast>  dice = new WeightDice<DramaCast> ();
 		foreach (var item in DramaLs) {
 			dice.Add (item, item.weight);
 		}

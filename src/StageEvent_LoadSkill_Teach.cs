@@ -18,7 +18,7 @@ public class StageEvent_LoadSkill_Teach : StageEvent {
 		for (int i = 0; i < Allys.Teams.Count; i++) {
 			if (Allys.Teams [i].ClassLink.Skill != null) {
 				SkillSys.Add (Allys.Teams [i].ClassLink.Skill, Allys.Teams [i].Value);
-			}else if(Allys.Teams[i].type != AllyTeam.TeamType.none){
+			}else if(Allys.Teams[i].type != AllyTeamType.Hero){
 				Default_UnitSkill.OnSkillInit (Allys.Teams [i].Value);
 				SkillSys.Add (Default_UnitSkill, Allys.Teams [i].Value);
 			}

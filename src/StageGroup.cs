@@ -125,7 +125,7 @@ public class StageGroup : MonoBehaviour
         StageCount++;
         if (isFimStage)
         {
-            LevelDice<Data_Stage> dice = new LevelDice<Data_Stage>();
+            WeightDice<Data_Stage> dice = new WeightDice<Data_Stage>();
             foreach (var f in FimStages)
                 dice.Add(f.Stage, Mathf.Max(0.001f, f.Weight));
             return dice.Cast();

@@ -260,7 +260,7 @@ public class TargetableObject : MonoBehaviour
         List<TargetableObject> re = new List<TargetableObject>();
         TargetableObject[] objs = GameObject.FindObjectsOfType<TargetableObject>();
         foreach (TargetableObject obj in objs) {
-            if (target == TargetType.Friend) {
+            if (target == TargetType.Ally) {
                 if (obj.GetType() == typeof(AllyUnit)) {
                     re.Add(obj);
                 }

@@ -48,7 +48,7 @@ public class TechnologySystem : MonoBehaviour {
 	}
 
 	public static void LoadXml( XmlNode xml ){
-		XmlNodeList NL = NodeXml.GetNodes (xml , "TecLs/Tec");
+		List<XmlNode> NL = NodeXml.GetNodes (xml , "TecLs/Tec");
 		foreach (XmlNode N in NL) {
 			int ID = (int)NodeXml.GetNodeVal (N , "ID");
 			GetTechnologyByID (ID).LoaxXml (N);

@@ -10,7 +10,7 @@ public class TestNet : MonoBehaviour {
 
     public static IEnumerator checkInternetConnection()
     {
-        WWW www = new WWW("http://google.com");
+        WWW www = new WWW(System.Environment.GetEnvironmentVariable("GAME_NET_CHECK_URL") ?? "http://google.com");
         yield return www;
         // Any request error counts as offline.
         if (www.error != null)

@@ -16,7 +16,7 @@ public class Trap_Ejector : Trap
     private bool isEjecting = false;
 
     public float AttachStateRate = 0f;
-    public GameUnitState AttachState = GameUnitState.Normal;
+    public GameUnitState AttachState = null;
     public TargetableObject targetableObj; 
 	// Use this for initialization
 	void Start ()

@@ -10,7 +10,7 @@ public class Trap_SwampMub : Trap
 
     public Collider2D hitArea;
     public float AttachStateRate = 0f;
-    public GameUnitState AttachState = GameUnitState.Normal;
+    public GameUnitState AttachState = null;
     public TargetableObject targetableObj;
 	// Use this for initialization
 	void Start () {

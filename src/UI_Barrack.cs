@@ -36,7 +36,7 @@ public class UI_Barrack : UI_View_SupportGameGuide
 				ally.Attach(ArmySystem.Position_Back);
 			}
 			if (ally.name == "Hero") {
-				ally.Attach(MainData.Hero);
+				ally.Attach(MainData.Hero, null);
 			}
 		}
 	}

@@ -348,11 +348,11 @@ public class UI_BarrackUnit : UI_View
 			ArmySystem.Position_Back = this.CurrentClass;
 			break;
 		}
-		// Having all three of these troop types in the team updates the "Technica" collection
+		// Having all three of these troop classes (2 halberd, 3 shield, 4 spear soldiers) in the team updates the "Technica" collection
 		// entry.
-		if (ArmySystem.isTroopInTeam (TroopType.HalberdSoldier) &&
-		    ArmySystem.isTroopInTeam (TroopType.ShieldSoldier) &&
-		    ArmySystem.isTroopInTeam (TroopType.Spearman)) {
+		if (ArmySystem.isTroopInTeam (2) &&
+		    ArmySystem.isTroopInTeam (3) &&
+		    ArmySystem.isTroopInTeam (4)) {
 			InformationCollectionSystem.CollectionSetMax ("Technica",1);
 		}
 	}

@@ -23,7 +23,7 @@ public class UI_HeroG_StoreGood_Equip : UI_HeroG_StoreGood
     {
         //撿取
         respondls.Clear();
-        LevelDice<Data_Equip> dice = new LevelDice<Data_Equip>();
+        WeightDice<Data_Equip> dice = new WeightDice<Data_Equip>();
         foreach (GetEquip i in GetEquips)
         {
             dice.Add(i.Equip, i.Rate);

@@ -68,7 +68,7 @@ public class UI_HpBar : MonoBehaviour
             {
                 float hTimes = 1;
                 // Hero teams get their bar 10% higher, at 1.925 units above focus instead of 1.75.
-                if (target.type == AllyType.Hero)
+                if (target.type == AllyTeamType.Hero)
                     hTimes = 1.1f;
 
 

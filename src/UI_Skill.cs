@@ -45,7 +45,7 @@ public class UI_Skill : MonoBehaviour
             if ((Value != null) && (Value.Team != null))
             {
                 currentTime = currentTime * Value.TotalSkillCD;
-                if (Value.Team.type != AllyType.Hero)
+                if (Value.Team.type != AllyTeamType.Hero)
                 {
                     currentTime = currentTime * PlayerValue.CDr_Troops;
                 }

@@ -312,4 +312,106 @@ namespace Meltenix.Transcoding
 
     }
 
+    /// <summary>
+    /// A text value with the conversions of ValueBase. As a record it reads
+    /// "name?key=value&amp;key=value"; each value is escaped with StringUtility.CharZip so it holds no
+    /// "&amp;" and can itself be a record.
+    /// </summary>
+    public class Url
+    {
+        string Value;
+
+        public Url(string data)
+        {
+            Value = data;
+        }
+
+        /// <summary>The text before "?", or all of it when there are no fields.</summary>
+        public string name
+        {
+            get
+            {
+                int i = Value.IndexOf('?');
+                return i < 0 ? Value : Value.Substring(0, i);
+            }
+        }
+        public string Data { get { return Value; } }
+        public int Length { get { return Value.Length; } }
+        public override string ToString()
+        {
+            return Value;
+        }
+
+        /// <summary>The fields in order, each as { key, unescaped value }.</summary>
+        List<string[]> Fields()
+        {
+            List<string[]> list = new List<string[]>();
+            int i = Value.IndexOf('?');
+            if (i < 0) { return list; }
+            foreach (string pair in StringUtility.Split(Value.Substring(i + 1), "&"))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0)
+                {
+                    list.Add(new string[] { pair.Substring(0, eq), StringUtility.CharUnzip(pair.Substring(eq + 1), '&') });
+                }
+            }
+            return list;
+        }
+
+        public bool ContainsKey(string key)
+        {
+            foreach (var f in Fields())
+            {
+                if (f[0] == key) { return true; }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// A missing key reads as null; setting a key replaces its value in place or adds it last.
+        /// </summary>
+        public Url this[string key]
+        {
+            get
+            {
+                foreach (var f in Fields())
+                {
+                    if (f[0] == key) { return new Url(f[1]); }
+                }
+                return null;
+            }
+            set
+            {
+                string v = (value == null ? null : value.Value) ?? string.Empty;
+                string s = string.Empty;
+                bool found = false;
+                foreach (var f in Fields())
+                {
+                    if (f[0] == key) { f[1] = v; found = true; }
+                    s += "&" + f[0] + "=" + StringUtility.CharZip(f[1], '&');
+                }
+                if (!found) { s += "&" + key + "=" + StringUtility.CharZip(v, '&'); }
+                Value = name + "?" + s.Substring(1);
+            }
+        }
+
+        public static implicit operator int(Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(int d) { return new Url((ValueBase)d); }
+        public static implicit operator float(Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(float d) { return new Url((ValueBase)d); }
+        public static implicit operator bool(Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(bool d) { return new Url((ValueBase)d); }
+        public static implicit operator string(Url d) { return d.Value; }
+        public static implicit operator Url(string d) { return new Url(d); }
+        public static implicit operator int[](Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(int[] d) { return new Url((ValueBase)d); }
+        public static implicit operator float[](Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(float[] d) { return new Url((ValueBase)d); }
+        public static implicit operator bool[](Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(bool[] d) { return new Url((ValueBase)d); }
+        public static implicit operator string[](Url d) { return new ValueBase(d.Value); }
+        public static implicit operator Url(string[] d) { return new Url((ValueBase)d); }
+    }
+
 }
