@@ -99,7 +99,7 @@ public static class GameServer
             else { Console.Error.WriteLine("usage: GameServer [--state FILE] [--port N] [--quiet]  (env GAME_SERVER_STATE, GAME_SERVER_PORT)"); return 2; }
         }
         StatePath = Path.GetFullPath(StatePath);
-        new UnityEngine.GameObject().AddComponent<HeroCode>();
+        new UnityEngine.GameObject("HeroCode").AddComponent<HeroCode>();
         Load();
         var listener = new TcpListener(IPAddress.Loopback, int.Parse(port));
         listener.Start();

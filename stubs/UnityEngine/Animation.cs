@@ -24,11 +24,14 @@ namespace UnityEngine
         public bool IsName(string name) => name == m_Name;
     }
 
+    // Play and CrossFade take effect at the animator's next update (a later frame), as in the engine:
+    // state info read in the same frame still describes the previous state.
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-        [NonSerialized] string m_State = "";
-        [NonSerialized] float m_Played, m_LastTime, m_Speed = 1f;
+        [NonSerialized] string m_State = "", m_Next;
+        [NonSerialized] float m_Played, m_LastTime, m_Speed = 1f, m_NextAt, m_NextTime;
+        [NonSerialized] int m_NextFrame;
         [NonSerialized] bool m_Stopped;
         public RuntimeAnimatorController runtimeAnimatorController;
 
@@ -36,6 +39,11 @@ namespace UnityEngine
         {
             if (!m_Stopped && isActiveAndEnabled) m_Played += (Time.time - m_LastTime) * m_Speed;
             m_LastTime = Time.time;
+            if (m_Next == null || Time.frameCount <= m_NextFrame) return;
+            m_State = m_Next;
+            m_Next = null;
+            m_Stopped = false;
+            m_Played = (float.IsNegativeInfinity(m_NextAt) ? 0f : m_NextAt * Length(m_State)) + (Time.time - m_NextTime) * m_Speed;
         }
         float Length(string state)
         {
@@ -47,10 +55,11 @@ namespace UnityEngine
         public float speed { get => m_Speed; set { Advance(); m_Speed = value; } }
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            m_State = stateName;
-            m_Stopped = false;
-            m_LastTime = Time.time;
-            m_Played = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * Length(stateName);
+            Advance();
+            m_Next = stateName;
+            m_NextAt = normalizedTime;
+            m_NextFrame = Time.frameCount;
+            m_NextTime = Time.time;
         }
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
             => Play(stateName, layer, normalizedTime);

@@ -1,5 +1,7 @@
-// Stand-in for the engine's small services and attributes (Screen, SystemInfo, Profiler,
-// ContextMenu, RequireComponent, SerializeField, CreateAssetMenu, UnityEngine.SceneManagement): a plain replacement so the game's code runs; no rendering/audio.
+// Stand-in for the engine's small services and attributes (Screen, SystemInfo, Profiler, ContextMenu,
+// RequireComponent, SerializeField, CreateAssetMenu, UnityEngine.SceneManagement): a plain
+// replacement so the game's code runs; no rendering/audio. The host sets the screen size with
+// Screen.SetResolution (default 1280x720).
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -10,12 +12,10 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static bool fullScreen { get; set; }
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = Math.Max(width, 1);
             Screen.height = Math.Max(height, 1);
-            fullScreen = fullscreen;
         }
     }
 
@@ -65,7 +65,6 @@ namespace UnityEngine
     {
         public string menuName { get; set; }
         public string fileName { get; set; }
-        public int order { get; set; }
     }
 }
 

@@ -1,14 +1,17 @@
 // Stand-in for the engine's cameras, canvases, renderers and image assets (Camera, Canvas, Renderer,
 // SpriteRenderer, TrailRenderer, Material, Sprite, Texture2D, Font, GUIText, RenderSettings):
-// a plain replacement so the game's code runs; no rendering/audio. Cameras are orthographic-style
-// (rotation ignored); textures hold a real pixel array.
+// a plain replacement so the game's code runs; no rendering/audio. Cameras are orthographic (rotation
+// ignored); textures hold a real pixel array.
+// FRAME LOOP HOOK: `UnityEngine.Canvas.ForceUpdateCanvases()` lays the screen-space root canvases
+// over the screen; the frame loop should call it once per frame after LateUpdate (the input module
+// also calls it before its hit tests).
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14 }
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -36,7 +39,6 @@ namespace UnityEngine
         public int pixelHeight => (int)pixelRect.height;
         public float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
 
-
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             Vector3 c = transform.position;
@@ -53,10 +55,7 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 s) { Rect r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
         public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreenPoint(WorldToViewportPoint(p));
         public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
-        public Ray ScreenPointToRay(Vector3 s)
-        {
-            return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), Vector3.forward);
-        }
+        public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane)), Vector3.forward);
     }
 
     public sealed class Canvas : Behaviour

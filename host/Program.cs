@@ -1,0 +1,149 @@
+// The engine player's part and the program's start: builds the scenes, runs frames, prints what the
+// screen shows (the active Texts) and reads typed lines standing in for taps.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using UnityEngine.Internal;
+using UnityEngine.UI;
+
+public static class HostProgram
+{
+    const float Frame = 1f / 30f;
+    static readonly Dictionary<Text, string> s_Shown = new Dictionary<Text, string>();
+    public static TextWriter Out = Console.Out;
+
+    public static int Main(string[] args)
+    {
+        int scene = 0;
+        Player.QuietLog = true;
+        for (int i = 0; i < args.Length; i++)
+        {
+            if (args[i] == "--scene") scene = int.Parse(args[++i]);
+            else if (args[i] == "--prefs") Environment.SetEnvironmentVariable("GAME_PREFS_DIR", args[++i]);
+            else if (args[i] == "--log") Player.QuietLog = false;
+            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--log]  (commands on stdin: tap, set, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
+        }
+        Start(scene);
+        string line;
+        while (!Player.QuitRequested && (line = Console.ReadLine()) != null)
+            if (!Run(line)) break;
+        return 0;
+    }
+
+    /// <summary>Points the game at this machine, builds scene N and runs its first frames.</summary>
+    public static void Start(int scene)
+    {
+        if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+        if (Environment.GetEnvironmentVariable("GAME_NET_CHECK_URL") == null)
+            Environment.SetEnvironmentVariable("GAME_NET_CHECK_URL", "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "6000") + "/");
+        SceneBuilder.ScenesDir ??= FindScenes();
+        Player.SceneBuilder = SceneBuilder.Build;
+        Player.LoadScene(scene);
+        Wait(0.5f);
+    }
+
+    static string FindScenes()
+    {
+        for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+            if (Directory.Exists(Path.Combine(d.FullName, "host", "Scenes"))) return Path.Combine(d.FullName, "host", "Scenes");
+        return "Scenes";
+    }
+
+    /// <summary>Runs one typed line; false when it asks to quit.</summary>
+    public static bool Run(string line)
+    {
+        var parts = line.Trim().Split(new[] { ' ' }, 2);
+        string arg = parts.Length > 1 ? parts[1].Trim() : null;
+        try
+        {
+            switch (parts[0])
+            {
+                case "": case "#": return true;
+                case "quit": return false;
+                case "show": Show(true); return true;
+                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
+                case "key":
+                    var key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                    HostInput.SetKey(key, true); Player.Step(Frame); HostInput.SetKey(key, false);
+                    break;
+                case "tap": Tap(arg); break;
+                case "set": Set(arg); break;
+                default: Out.WriteLine("? " + line); return true;
+            }
+        }
+        catch (Exception e) { Out.WriteLine("! " + (e is TargetInvocationException t ? t.InnerException : e).Message); }
+        Wait(0.2f);
+        return !Player.QuitRequested;
+    }
+
+    /// <summary>Runs frames for the given seconds, printing the screen as it changes.</summary>
+    public static void Wait(float seconds)
+    {
+        for (float t = 0; t < seconds && !Player.QuitRequested; t += Frame)
+        {
+            Player.Step(Frame);
+            if (Time.frameCount % 6 == 0) Show(false);
+        }
+        Show(false);
+    }
+
+    /// <summary>Prints the active Texts: all of them, or those that changed since the last print.</summary>
+    public static void Show(bool all)
+    {
+        var live = Object.FindObjectsOfType<Text>().Where(x => x.text.Trim() != "").ToList();
+        foreach (var gone in s_Shown.Keys.Where(k => !live.Contains(k)).ToList()) s_Shown.Remove(gone);
+        foreach (var text in live)
+        {
+            if (!all && s_Shown.TryGetValue(text, out var was) && was == text.text) continue;
+            s_Shown[text] = text.text;
+            Out.WriteLine("[" + text.gameObject.name + "] " + text.text.Replace("\n", " / "));
+        }
+    }
+
+    // "Type.Method [arg]" or "Type#Object.Method [arg]": the component a button's listener names.
+    static Component Find(string spec, out string member)
+    {
+        int dot = spec.LastIndexOf('.');
+        member = spec.Substring(dot + 1);
+        var who = spec.Substring(0, dot).Split('#');
+        var type = typeof(HeroG_Process).Assembly.GetType(who[0]) ?? throw new ArgumentException("no type " + who[0]);
+        var all = SceneBuilder.AllObjects().SelectMany(g => g.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c) && (who.Length < 2 || c.gameObject.name == who[1])).ToList();
+        return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault() ?? throw new ArgumentException("no live " + spec);
+    }
+
+    static void Tap(string arg)
+    {
+        var words = arg.Split(new[] { ' ' }, 2);
+        var target = Find(words[0], out var name);
+        var methods = target.GetType().GetMethods().Where(m => m.Name == name).ToList();
+        var m = methods.FirstOrDefault(x => x.GetParameters().Length == (words.Length > 1 ? 1 : 0)) ?? throw new ArgumentException("no handler " + words[0]);
+        object[] values = words.Length > 1 ? new[] { Convert(words[1], m.GetParameters()[0].ParameterType) } : null;
+        m.Invoke(target, values);
+    }
+
+    static object Convert(string s, Type t)
+    {
+        if (t == typeof(string)) return s;
+        if (t == typeof(bool)) return bool.Parse(s);
+        if (t.IsEnum) return Enum.Parse(t, s, true);
+        if (t.IsPrimitive) return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        // An object of the scene by name: the GameObject, its Transform or the component wanted.
+        var go = SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s && g.activeInHierarchy) ?? SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s) ?? throw new ArgumentException("no object " + s);
+        return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.GetComponent(t);
+    }
+
+    // "Type.field text": the InputField in that field takes the text, as typed.
+    static void Set(string arg)
+    {
+        var words = arg.Split(new[] { ' ' }, 2);
+        var target = Find(words[0], out var name);
+        var field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? throw new ArgumentException("no field " + words[0]);
+        var input = (InputField)field.GetValue(target);
+        input.text = words.Length > 1 ? words[1] : "";
+    }
+}
