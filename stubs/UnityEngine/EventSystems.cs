@@ -1,6 +1,7 @@
 // Stand-in for the engine's UI event system (UnityEngine.EventSystems): a plain replacement so the
-// game's code runs; no rendering/audio. Each frame the EventSystem runs its input module; the
-// standalone module turns a left-button press and release over the same Button into a click.
+// game's code runs; no rendering/audio. Each frame the EventSystem lays out the canvases and runs its
+// input module; the standalone module turns a left-button press and release over the same enabled
+// Button into onClick.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -59,6 +60,7 @@ namespace UnityEngine.EventSystems
         void Update()
         {
             if (current != this) return;
+            Canvas.ForceUpdateCanvases();
             currentInputModule?.Process();
         }
 
@@ -105,7 +107,6 @@ namespace UnityEngine.EventSystems
         {
             var es = eventSystem;
             if (es == null) return null;
-            Canvas.ForceUpdateCanvases();
             var data = new PointerEventData(es) { position = position };
             es.RaycastAll(data, m_Results);
             if (m_Results.Count == 0) return null;

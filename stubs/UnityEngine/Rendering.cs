@@ -2,9 +2,8 @@
 // SpriteRenderer, TrailRenderer, Material, Sprite, Texture2D, Font, GUIText, RenderSettings):
 // a plain replacement so the game's code runs; no rendering/audio. Cameras are orthographic (rotation
 // ignored); textures hold a real pixel array.
-// FRAME LOOP HOOK: `UnityEngine.Canvas.ForceUpdateCanvases()` lays the screen-space root canvases
-// over the screen; the frame loop should call it once per frame after LateUpdate (the input module
-// also calls it before its hit tests).
+// `Canvas.ForceUpdateCanvases()` lays the screen-space root canvases over the screen; the
+// EventSystem calls it every frame (a frame loop may call it too, after LateUpdate).
 using System;
 using System.Collections.Generic;
 
