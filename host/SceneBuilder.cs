@@ -1,4 +1,4 @@
-// The engine player's part: builds scene N from host/Scenes/sceneN.json (the asset data format of
+// The engine player's part: builds scene N from host/Scenes/sceneN*.json (the asset data format of
 // the engine stand-in) and wires what the file leaves empty as the editor would have stored it.
 using System;
 using System.Collections;
@@ -21,19 +21,25 @@ static class SceneBuilder
     /// <summary>Every object of the scene, inactive ones included.</summary>
     public static IEnumerable<GameObject> AllObjects() => ((List<GameObject>)s_Objects.GetValue(null)).Where(g => g != null).ToList();
 
+    // Scene N: host/Scenes/sceneN.json and its parts sceneN.<part>.json (trees whose roots' children
+    // are the scene's roots), then the values of sceneN[.<part>].values.json, by type.
     public static void Build(int index)
     {
-        var file = Path.Combine(ScenesDir, "scene" + index + ".json");
-        if (!File.Exists(file)) { Debug.LogError("Host: no scene " + index); return; }
+        var files = Directory.GetFiles(ScenesDir, "scene" + index + ".*json").OrderBy(f => f.Length).ThenBy(f => f, StringComparer.Ordinal).ToList();
+        if (files.Count == 0) { Debug.LogError("Host: no scene " + index); return; }
         var pending = new List<(Component, JsonElement)>();
-        var root = Json.BuildObject(JsonDocument.Parse(File.ReadAllText(file)).RootElement, null, pending);
-        root.m_ActiveSelf = false;
+        var root = new GameObject("Scene" + index, true) { m_ActiveSelf = false };
+        foreach (var file in files.Where(f => !f.EndsWith(".values.json")))
+        {
+            var part = Json.BuildObject(JsonDocument.Parse(File.ReadAllText(file)).RootElement, root.transform, pending);
+            foreach (var child in part.transform.m_Children) { child.m_Parent = root.transform; root.transform.m_Children.Add(child); }
+            root.transform.m_Children.Remove(part.transform);
+        }
         foreach (var (c, f) in pending) Json.SetFields(c, f, root);
         s_Placed = root.GetComponentsInChildren<Component>(true).ToList();
         foreach (var c in s_Placed.ToArray()) Wire(c, c.gameObject, 0);
-        var values = Path.Combine(ScenesDir, "scene" + index + ".values.json");
-        if (File.Exists(values))
-            foreach (var entry in JsonDocument.Parse(File.ReadAllText(values)).RootElement.EnumerateObject())
+        foreach (var file in files.Where(f => f.EndsWith(".values.json")))
+            foreach (var entry in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject())
             {
                 var target = s_Placed.FirstOrDefault(c => c.GetType().Name == entry.Name);
                 if (target == null) Debug.LogWarning("Host: scene " + index + " has no " + entry.Name);

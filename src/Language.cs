@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The localised text tables. Texts come from Resources "Language/Text" and story texts from
-/// "Language/Story/&lt;script name&gt;": one entry per line, "key&lt;TAB&gt;text", where a written "\n"
+/// The localised text tables. Texts come from every text file in Resources "Language" (Text.txt
+/// and one file per part), story texts from "Language/Story/&lt;script name&gt;": one entry per line, "key&lt;TAB&gt;text", where a written "\n"
 /// stands for a line break. A key with no entry gives the key itself as its text.
 /// TextToPlayerName replaces the placeholder "{PlayerName}" in a text with the player's name.
 /// </summary>
@@ -17,7 +17,11 @@ public static class Language
 
     public static IEnumerator LoadLangueage(MonoBehaviour mono)
     {
-        Texts = Load("Language/Text");
+        Texts = new Dictionary<string, string>();
+        foreach (TextAsset asset in Resources.LoadAll<TextAsset>("Language"))
+        {
+            Read(asset, Texts);
+        }
         yield return 0;
     }
 
@@ -31,10 +35,15 @@ public static class Language
     {
         var table = new Dictionary<string, string>();
         TextAsset asset = Resources.Load<TextAsset>(path);
-        if (asset == null)
+        if (asset != null)
         {
-            return table;
+            Read(asset, table);
         }
+        return table;
+    }
+
+    static void Read(TextAsset asset, Dictionary<string, string> table)
+    {
         foreach (string line in asset.text.Split('\n'))
         {
             int tab = line.IndexOf('\t');
@@ -44,7 +53,6 @@ public static class Language
             }
             table[line.Substring(0, tab).Trim()] = line.Substring(tab + 1).TrimEnd('\r').Replace("\\n", "\n");
         }
-        return table;
     }
 
     static string Find(Dictionary<string, string> table, string key)

@@ -32,7 +32,6 @@ namespace UnityEngine.Events
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         public void AddPersistentListener(Object target, string methodName, string argument = null, Object objectArgument = null)
             => m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument, objectArgument = objectArgument });
-        public int GetPersistentEventCount() => m_PersistentCalls.Count;
 
         protected void InvokePersistent(object dynamicArg, bool hasDynamic)
         {
@@ -134,8 +133,7 @@ namespace UnityEngine.UI
         static readonly Dictionary<Canvas, (int frame, List<Graphic> list)> s_Cache = new Dictionary<Canvas, (int, List<Graphic>)>();
 
         // Enabled graphics on active objects whose nearest canvas is this one, in drawing order.
-        public static IList<Graphic> GetGraphicsForCanvas(Canvas canvas) => For(canvas);
-        internal static List<Graphic> For(Canvas canvas)
+        public static IList<Graphic> GetGraphicsForCanvas(Canvas canvas)
         {
             if (s_Cache.TryGetValue(canvas, out var e) && e.frame == Time.frameCount) return e.list;
             var list = new List<Graphic>();
