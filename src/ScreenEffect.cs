@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Whole-screen fades and the cinematic bars. Each effect is a value that moves from where it is
-/// to its new end over the given time (unscaled, so a pause does not hold it): Darkness 0 is a
-/// clear screen and 1 a black one; MovieBars 0 is hidden and 1 fully shown.
+/// to its new end over the given time (unscaled, so a pause does not hold it): for the darkness 0 is a
+/// clear screen and 1 a black one; for the bars 0 is hidden and 1 fully shown.
 /// </summary>
 public static class ScreenEffect
 {
@@ -25,9 +25,6 @@ public static class ScreenEffect
 
     static Blend dark = new Blend();
     static Blend bars = new Blend();
-
-    public static float Darkness { get { return dark.Value; } }
-    public static float MovieBars { get { return bars.Value; } }
 
     /// <summary>Darkens the screen to black over time seconds.</summary>
     public static void FadeIn(float time)
