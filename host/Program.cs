@@ -16,6 +16,10 @@ public static class HostProgram
     const float Frame = 1f / 30f;
     static readonly Dictionary<Text, string> s_Shown = new Dictionary<Text, string>();
     public static TextWriter Out = Console.Out;
+    /// <summary>Game seconds per real second: frames are paced so that replies from the network keep up.</summary>
+    public static float Speed = 1;
+    static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
+    static double s_GameSeconds;
 
     public static int Main(string[] args)
     {
@@ -26,7 +30,8 @@ public static class HostProgram
             if (args[i] == "--scene") scene = int.Parse(args[++i]);
             else if (args[i] == "--prefs") Environment.SetEnvironmentVariable("GAME_PREFS_DIR", args[++i]);
             else if (args[i] == "--log") Player.QuietLog = false;
-            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--log]  (commands on stdin: tap, set, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
+            else if (args[i] == "--speed") Speed = float.Parse(args[++i], CultureInfo.InvariantCulture);
+            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--speed X] [--log]  (commands on stdin: tap, press, set, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
         }
         Start(scene);
         string line;
@@ -40,7 +45,13 @@ public static class HostProgram
     {
         if (Environment.GetEnvironmentVariable("GAME_SERVER_HOST") == null) Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
         if (Environment.GetEnvironmentVariable("GAME_NET_CHECK_URL") == null)
-            Environment.SetEnvironmentVariable("GAME_NET_CHECK_URL", "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "6000") + "/");
+            Environment.SetEnvironmentVariable("GAME_NET_CHECK_URL", "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "16800") + "/");
+        // The device's own folder as the working directory: the game reads its sound files from "Sound" there.
+        var home = Environment.GetEnvironmentVariable("GAME_PREFS_DIR") ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-prefs");
+        Directory.CreateDirectory(Path.Combine(home, "Sound"));
+        Environment.CurrentDirectory = home;
+        // The build's version (sent to the server at sign-up and login); the product name stays blank.
+        if (Player.Version == "") Player.Version = "1.0";
         SceneBuilder.ScenesDir ??= FindScenes();
         Player.SceneBuilder = SceneBuilder.Build;
         Player.LoadScene(scene);
@@ -69,9 +80,10 @@ public static class HostProgram
                 case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return true;
                 case "key":
                     var key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
-                    HostInput.SetKey(key, true); Player.Step(Frame); HostInput.SetKey(key, false);
+                    HostInput.SetKey(key, true); Step(); HostInput.SetKey(key, false);
                     break;
                 case "tap": Tap(arg); break;
+                case "press": Press(arg); break;
                 case "set": Set(arg); break;
                 default: Out.WriteLine("? " + line); return true;
             }
@@ -86,10 +98,19 @@ public static class HostProgram
     {
         for (float t = 0; t < seconds && !Player.QuitRequested; t += Frame)
         {
-            Player.Step(Frame);
-            if (Time.frameCount % 6 == 0) Show(false);
+            Step();
+            Show(false);
         }
         Show(false);
+    }
+
+    static void Step()
+    {
+        s_GameSeconds += Frame / Speed;
+        var ahead = s_GameSeconds - s_Clock.Elapsed.TotalSeconds;
+        if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+        else if (ahead < -0.5) s_GameSeconds = s_Clock.Elapsed.TotalSeconds;
+        Player.Step(Frame);
     }
 
     /// <summary>Prints the active Texts: all of them, or those that changed since the last print.</summary>
@@ -124,6 +145,17 @@ public static class HostProgram
         var m = methods.FirstOrDefault(x => x.GetParameters().Length == (words.Length > 1 ? 1 : 0)) ?? throw new ArgumentException("no handler " + words[0]);
         object[] values = words.Length > 1 ? new[] { Convert(words[1], m.GetParameters()[0].ParameterType) } : null;
         m.Invoke(target, values);
+    }
+
+    // "Type.button Method [arg]": a tap on the Button held in that field, whose stored listener calls
+    // Method; a button that is off or not interactable does not respond.
+    static void Press(string arg)
+    {
+        var words = arg.Split(new[] { ' ' }, 2);
+        var target = Find(words[0], out var name);
+        var button = (Button)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) ?? throw new ArgumentException("no button " + words[0]);
+        if (!button.gameObject.activeInHierarchy || !button.interactable) { Out.WriteLine("(" + name + " does not respond)"); return; }
+        Tap(target.GetType().Name + "#" + target.gameObject.name + "." + words[1]);
     }
 
     static object Convert(string s, Type t)

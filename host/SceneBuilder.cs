@@ -16,6 +16,7 @@ static class SceneBuilder
     public static string ScenesDir;
     static readonly Assembly Game = typeof(HeroG_Process).Assembly;
     static List<Component> s_Placed;
+    static HashSet<(Component, string)> s_Given;
 
     static readonly FieldInfo s_Objects = typeof(Runtime).GetField("s_Objects", BindingFlags.Static | BindingFlags.NonPublic);
     /// <summary>Every object of the scene, inactive ones included.</summary>
@@ -36,6 +37,7 @@ static class SceneBuilder
             root.transform.m_Children.Remove(part.transform);
         }
         foreach (var (c, f) in pending) Json.SetFields(c, f, root);
+        s_Given = new HashSet<(Component, string)>(pending.SelectMany(p => p.Item2.EnumerateObject().Select(x => (p.Item1, x.Name))));
         s_Placed = root.GetComponentsInChildren<Component>(true).ToList();
         foreach (var c in s_Placed.ToArray()) Wire(c, c.gameObject, 0);
         foreach (var file in files.Where(f => f.EndsWith(".values.json")))
@@ -46,8 +48,10 @@ static class SceneBuilder
                 else Json.SetFields(target, entry.Value, root);
             }
         Runtime.GoLive(root);
+        root.m_ActiveSelf = true;
         foreach (var t in s_Placed.Select(c => c.GetType()).Distinct())
             t.GetMethod("Data_LoadFidles", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(null, null);
+        root.m_ActiveSelf = false;
         // The file's root only holds the scene's roots: they become roots and wake in file order.
         foreach (var child in root.transform.m_Children.ToArray())
         {
@@ -65,6 +69,7 @@ static class SceneBuilder
         {
             var t = f.FieldType;
             var v = f.GetValue(target);
+            if (depth == 0 && s_Given.Contains(((Component)target, f.Name))) continue;
             if (v is Object o ? o != null : v != null)
             {
                 if (Serial.IsCustomSerializable(t) && !t.IsValueType && depth < MaxDepth) Wire(v, owner, depth + 1);
@@ -89,12 +94,15 @@ static class SceneBuilder
         if (t.Assembly != Game)
         {
             var go = Child(owner, name, true);
-            return t == typeof(Transform) ? go : go.gameObject.AddComponent(t);
+            if (typeof(UnityEngine.EventSystems.UIBehaviour).IsAssignableFrom(t) || owner.transform is RectTransform) go.gameObject.AddComponent<RectTransform>();
+            return t == typeof(Transform) ? go.gameObject.transform : go.gameObject.AddComponent(t);
         }
         var placed = s_Placed.FirstOrDefault(c => t.IsInstanceOfType(c));
         if (placed != null || depth >= MaxDepth) return placed;
         // No such object in the scene: a template or helper of its own, inactive.
-        var c = Child(owner, name, false).gameObject.AddComponent(t);
+        var holder = Child(owner, name, false).gameObject;
+        if (owner.transform is RectTransform) holder.AddComponent<RectTransform>();
+        var c = holder.AddComponent(t);
         Wire(c, c.gameObject, depth + 1);
         return c;
     }

@@ -1,11 +1,9 @@
 // Stand-in for the engine's PlayerPrefs: a plain replacement so the game's code runs; no rendering/audio.
-// Kept in a JSON file: folder GAME_PREFS_DIR (default ~/.game-prefs), one file per run folder
-// (the current directory when first used); written at every change and at Save/Quit.
+// Kept in the JSON file prefs.json of the folder GAME_PREFS_DIR (default ~/.game-prefs), a device's
+// own; written at every change and at Save/Quit.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -22,8 +20,7 @@ namespace UnityEngine
                 if (s_File != null) return s_File;
                 var dir = Environment.GetEnvironmentVariable("GAME_PREFS_DIR");
                 if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-prefs");
-                var hash = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(Environment.CurrentDirectory))).Substring(0, 16);
-                return s_File = Path.Combine(dir, "prefs-" + hash + ".json");
+                return s_File = Path.Combine(dir, "prefs.json");
             }
         }
 

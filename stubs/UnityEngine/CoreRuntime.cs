@@ -30,7 +30,6 @@ namespace UnityEngine
     {
         internal bool m_Done;
         public bool isDone => m_Done;
-        public float progress => m_Done ? 1f : 0f;
     }
 
     internal static class Runtime

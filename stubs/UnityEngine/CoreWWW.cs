@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task m_Task;
@@ -37,7 +37,6 @@ namespace UnityEngine
             });
         }
 
-        public string url => m_Url;
         public bool isDone => m_Task.IsCompleted;
         public string error { get { Wait(); return m_Error; } }
         public byte[] bytes { get { Wait(); return m_Bytes ?? Array.Empty<byte>(); } }
@@ -49,7 +48,6 @@ namespace UnityEngine
         public AssetBundle assetBundle => new AssetBundle { name = LastPart };
         // As in the engine, reading a result before the download ends blocks until it does.
         void Wait() { try { m_Task.Wait(); } catch (AggregateException) { } }
-        public void Dispose() { }
     }
 
     public sealed class AssetBundle : Object

@@ -60,7 +60,7 @@ public sealed class GameRun : IDisposable
     /// <summary>Runs the host from the given scene with the typed lines and returns what it printed.</summary>
     public string Play(int scene, string device, params string[] lines)
     {
-        var info = Info(Dll("host", "Host"), "--scene " + scene + " --prefs \"" + Path.Combine(Folder, device) + "\"");
+        var info = Info(Dll("host", "Host"), "--scene " + scene + " --speed 4 --prefs \"" + Path.Combine(Folder, device) + "\"");
         info.RedirectStandardInput = true;
         info.Environment["GAME_SERVER_PORT"] = Port.ToString();
         info.Environment["GAME_DEVICE_ID"] = device;
