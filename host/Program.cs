@@ -31,12 +31,13 @@ public static class HostProgram
             else if (args[i] == "--prefs") Environment.SetEnvironmentVariable("GAME_PREFS_DIR", args[++i]);
             else if (args[i] == "--log") Player.QuietLog = false;
             else if (args[i] == "--speed") Speed = float.Parse(args[++i], CultureInfo.InvariantCulture);
-            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--speed X] [--log]  (commands on stdin: tap, press, set, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
+            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--speed X] [--log]  (commands on stdin: tap, press, set, touch, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
         }
         Start(scene);
         string line;
         while (!Player.QuitRequested && (line = Console.ReadLine()) != null)
             if (!Run(line)) break;
+        Player.Shutdown();
         return 0;
     }
 
@@ -85,6 +86,7 @@ public static class HostProgram
                 case "tap": Tap(arg); break;
                 case "press": Press(arg); break;
                 case "set": Set(arg); break;
+                case "touch": Touch(arg); break;
                 default: Out.WriteLine("? " + line); return true;
             }
         }
@@ -132,8 +134,12 @@ public static class HostProgram
         int dot = spec.LastIndexOf('.');
         member = spec.Substring(dot + 1);
         var who = spec.Substring(0, dot).Split('#');
+        // "Type[n]" or "Type#Object[n]": the n-th live one (1 = first made), e.g. one of a list's like fields.
+        int n = 0, open = who[^1].LastIndexOf('[');
+        if (open > 0 && who[^1].EndsWith("]")) { n = int.Parse(who[^1][(open + 1)..^1]); who[^1] = who[^1][..open]; }
         var type = typeof(HeroG_Process).Assembly.GetType(who[0]) ?? throw new ArgumentException("no type " + who[0]);
         var all = SceneBuilder.AllObjects().SelectMany(g => g.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c) && (who.Length < 2 || c.gameObject.name == who[1])).ToList();
+        if (n > 0) return all.Where(c => c.gameObject.activeInHierarchy).ElementAtOrDefault(n - 1) ?? throw new ArgumentException("no live " + spec);
         return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault() ?? throw new ArgumentException("no live " + spec);
     }
 
@@ -167,6 +173,18 @@ public static class HostProgram
         // An object of the scene by name: the GameObject, its Transform or the component wanted.
         var go = SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s && g.activeInHierarchy) ?? SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s) ?? throw new ArgumentException("no object " + s);
         return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.GetComponent(t);
+    }
+
+    // "x y": a finger down and up at that screen point (pixels from the bottom left), one frame each.
+    static void Touch(string arg)
+    {
+        var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+        foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+        {
+            HostInput.touches = new[] { new Touch { position = new Vector2(xy[0], xy[1]), phase = phase } };
+            Step();
+        }
+        HostInput.touches = null;
     }
 
     // "Type.field text": the InputField in that field takes the text, as typed.

@@ -120,7 +120,7 @@ public class EnemyUnit : TargetableObject
 		this.playDrama = true;
 
 		if (MonsterData != null)
-			++MonsterData.KillCount;
+			MonsterBookSystem.KillEnemy(MonsterData);
 	}
 
 	public void OnDisable()

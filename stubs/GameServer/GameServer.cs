@@ -35,7 +35,6 @@ public class Letter
 public class Account
 {
     public string Key { get; set; }
-    public List<string> OldKeys { get; set; } = new();
     public string Mail { get; set; }
     public string Device { get; set; }
     public string Platform { get; set; }
@@ -121,7 +120,7 @@ public static class GameServer
         S.Accounts ??= new();
         foreach (var a in S.Accounts)
         {
-            a.OldKeys ??= new(); a.Stages ??= new(); a.MailQueue ??= new(); a.GiftQueue ??= new(); a.Reports ??= new();
+            a.Stages ??= new(); a.MailQueue ??= new(); a.GiftQueue ??= new(); a.Reports ??= new();
             foreach (var l in a.MailQueue.Concat(a.GiftQueue)) if (string.IsNullOrEmpty(l.Id)) l.Id = NewId();
         }
         Save();
@@ -226,13 +225,13 @@ public static class GameServer
                 if (V("Ver") == "" || V("P") == "") return ("002", null);
                 if (!VersionOk(V("Ver"))) return ("004", null);
                 string key;
-                do key = Rand("0123456789abcdef", 16); while (S.Accounts.Any(x => x.Key == key || x.OldKeys.Contains(key)));
+                do key = Rand("0123456789abcdef", 16); while (S.Accounts.Any(x => x.Key == key));
                 var n = new Account { Key = key, Mail = "p" + key.Substring(0, 10) + "@" + S.NewMailDomain, Platform = V("P"), AppVersion = V("Ver"), Gems = S.StartGems };
                 S.Accounts.Add(n);
                 return ("001", "Mail>" + n.Mail + ";Key>" + n.Key);
             }
             case "AI9a":
-                if (a == null) return (S.Accounts.Any(x => x.OldKeys.Contains(V("Key"))) ? "016" : "012", null);
+                if (a == null) return ("012", null);
                 if (!Eq(a.Mail, V("Name"))) return ("012", null);
                 return LockNo(a) >= 13 ? ("01" + LockNo(a) % 10, null) : ("011", null);
             case "AO9a":
@@ -298,15 +297,12 @@ public static class GameServer
                 return ("091", a.TransferCode);
             case "FI4f":
             {
-                // The transfer moves the account to a new key: the old device is answered 016 (A16 wipes it).
+                // The account keeps its key; the raised TCV makes the old device, which holds a transfer
+                // code, wipe itself at its next login (HZ2h).
                 var t = V("Code") == "" ? null : S.Accounts.Find(x => Eq(x.TransferCode, V("Code")));
                 if (t == null) return ("102", null);
                 if (!Eq(t.Mail, V("Mail"))) return ("104", null);
                 if (string.IsNullOrEmpty(t.Data)) return ("103", null);
-                string key;
-                do key = Rand("0123456789abcdef", 16); while (S.Accounts.Any(x => x.Key == key || x.OldKeys.Contains(key)));
-                t.OldKeys.Add(t.Key);
-                t.Key = key;
                 t.TransferCode = null;
                 t.Tcv = ((int.TryParse(t.Tcv, out int n) ? n : 0) + 1).ToString();
                 return ("101", "Key>" + t.Key + ";Data>" + t.Data + ";TCV>" + t.Tcv);

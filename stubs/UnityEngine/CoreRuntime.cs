@@ -378,11 +378,12 @@ namespace UnityEngine
             Internal.Player.RunPendingLoads();
         }
 
-        // Scene change: every scene object goes (OnDisable/OnDestroy run) but roots flagged DontSave.
-        internal static void ClearScene()
+        // Scene change: every scene object goes (OnDisable/OnDestroy run) but roots flagged DontSave;
+        // on quit those go too.
+        internal static void ClearScene(bool quit = false)
         {
             foreach (var go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave) DestroyTree(go);
+                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && (quit || (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave)) DestroyTree(go);
             FlushDestroys();
         }
     }

@@ -166,6 +166,13 @@ namespace UnityEngine.Internal
         {
             for (float t = 0; t < seconds && !QuitRequested; t += dt) Step(dt);
         }
+        /// <summary>Closes the player as the engine does when it quits: every object is disabled and destroyed.</summary>
+        public static void Shutdown()
+        {
+            if (!QuitRequested) Application.Quit();
+            Runtime.ClearScene(true);
+            PlayerPrefs.Save();
+        }
         /// <summary>Tears the current scene down and builds scene N at once.</summary>
         public static void LoadScene(int index)
         {

@@ -240,6 +240,8 @@ namespace UnityEngine.UI
         string m_Text = "";
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
+        // The Text that shows what the field holds.
+        public Text textComponent;
         public string text
         {
             get => m_Text;
@@ -248,6 +250,7 @@ namespace UnityEngine.UI
                 string v = value ?? "";
                 if (v == m_Text) return;
                 m_Text = v;
+                if (textComponent != null) textComponent.text = v;
                 onValueChanged.Invoke(v);
             }
         }
