@@ -175,16 +175,19 @@ public static class HostProgram
         return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.GetComponent(t);
     }
 
-    // "x y": a finger down and up at that screen point (pixels from the bottom left), one frame each.
+    // "x y": a finger down and up at that screen point (pixels from the bottom left), one frame each;
+    // "x y down|move|up": that step only, the finger then resting there until "up" (a drag).
     static void Touch(string arg)
     {
-        var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-        foreach (var phase in new[] { TouchPhase.Began, TouchPhase.Ended })
+        var w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var at = new Vector2(float.Parse(w[0], CultureInfo.InvariantCulture), float.Parse(w[1], CultureInfo.InvariantCulture));
+        var phases = w.Length < 3 ? new[] { TouchPhase.Began, TouchPhase.Ended } : new[] { w[2] == "down" ? TouchPhase.Began : w[2] == "move" ? TouchPhase.Moved : TouchPhase.Ended };
+        foreach (var phase in phases)
         {
-            HostInput.touches = new[] { new Touch { position = new Vector2(xy[0], xy[1]), phase = phase } };
+            HostInput.touches = new[] { new Touch { position = at, phase = phase } };
             Step();
         }
-        HostInput.touches = null;
+        HostInput.touches = phases[^1] == TouchPhase.Ended ? null : new[] { new Touch { position = at, phase = TouchPhase.Stationary } };
     }
 
     // "Type.field text": the InputField in that field takes the text, as typed.

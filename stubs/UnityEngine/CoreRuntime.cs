@@ -378,12 +378,23 @@ namespace UnityEngine
             Internal.Player.RunPendingLoads();
         }
 
-        // Scene change: every scene object goes (OnDisable/OnDestroy run) but roots flagged DontSave;
-        // on quit those go too.
+        // Scene change: every scene object goes (OnDisable/OnDestroy run) but roots flagged DontSave.
+        // On quit those go too, and every behaviour is disabled before any goes, so OnDisable still
+        // finds the others.
         internal static void ClearScene(bool quit = false)
         {
+            var roots = new List<GameObject>();
             foreach (var go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && (quit || (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave)) DestroyTree(go);
+                if (!go.m_Destroyed && go.m_Transform.m_Parent == null && (quit || (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave)) roots.Add(go);
+            if (quit)
+                foreach (var root in roots)
+                {
+                    var all = new List<GameObject>();
+                    Walk(root, all);
+                    foreach (var go in all) foreach (var c in go.m_Components.ToArray())
+                        if (c is MonoBehaviour mb && mb.m_OnEnableCalled) { mb.m_OnEnableCalled = false; SendLifecycle(mb, "OnDisable"); }
+                }
+            foreach (var go in roots) DestroyTree(go);
             FlushDestroys();
         }
     }

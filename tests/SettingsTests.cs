@@ -1,0 +1,58 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+/// <summary>System settings: sound buttons, the advanced switches kept for the next start, the exit check and the game's own exit.</summary>
+public class SettingsTests
+{
+    static readonly string[] Settings = { "tap ViewerStreet.BtnSystemSetting", "tap UI_SystemSetting.Btn_AdvancedSettingsDisplay true", "tap UI_Switch_SetBatteHPType.Btn_OnSwDown" };
+    static readonly string[] Leave = { "tap UI_SystemSetting.Btn_AdvancedSettingsDisplay false", "tap UI_SystemSetting.BtnOpenExitCheck", "tap UI_SystemSetting.BtnCloseExitCheck", "show",
+        "tap UI_SystemSetting.BtnOpenExitCheck", "tap UI_SystemSetting.BtnExitGame", "wait 5", "show" };
+
+    [Fact]
+    public void Settings_SwitchesAreKeptAndTheExitSavesUploadsWhenLoggedInAndQuits()
+    {
+        if (Object.FindObjectOfType<HeroCode>() == null) new GameObject("HeroCode").AddComponent<HeroCode>();
+        using var run = new GameRun();
+        run.StartServer();
+        string first = run.Play(2, "device", StartTests.NewPlayer.Concat(Settings).Concat(new[] { "tap UI_Switch_SetBatteUIPosition.Btn_OnSwDown",
+            "tap MusicBtn#Btn_Music.BtnSetVolume", "tap MusicBtn#Btn_Music.BtnSetVolume", "tap MusicBtn#Btn_Sound.BtnSetVolume" }).Concat(Leave).ToArray());
+        Assert.Contains("[VersionTxt] Ver1.0", first);
+        Assert.Contains("[Title] Advanced settings", first);
+        Assert.DoesNotContain("\n! ", first);
+        // The exit check shows on each open and not on the screen printed while it is closed; the game's exit ends the program before the last "show".
+        Assert.Equal(2, Regex.Matches(first, @"\[Text\] Save and leave the game\?").Count);
+        Assert.Equal(2, Regex.Matches(first, @"\[Title\] Settings").Count);
+        Assert.Equal(("1", "1"), Setting(run));
+        // The server holds the exit's save; quitting (OnDisable) saved once more on the device.
+        int uploaded = ServerVersion(run), saved = LocalVersion(run);
+        Assert.Equal(saved - 1, uploaded);
+
+        // Offline next start: the kept switch turns off from on; the exit saves on the device and uploads nothing.
+        string again = run.Play(2, "device", new[] { "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
+            "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6" }.Concat(Settings).Concat(Leave).ToArray());
+        Assert.Equal(2, Regex.Matches(again, @"\[Title\] Settings").Count);
+        Assert.Equal(("0", "1"), Setting(run));
+        Assert.True(LocalVersion(run) > saved);
+        Assert.Equal(uploaded, ServerVersion(run));
+    }
+
+    static JsonElement Prefs(GameRun run) => JsonDocument.Parse(File.ReadAllText(Path.Combine(run.Folder, "device", "prefs.json"))).RootElement;
+
+    static (string, string) Setting(GameRun run)
+    {
+        var prefs = Prefs(run);
+        return (prefs.GetProperty("GameSetting_isLagcyHpBar")[1].GetString(), prefs.GetProperty("GameSetting_BattleUI_Flip")[1].GetString());
+    }
+
+    static int Version(string xml) => int.Parse(Regex.Match(xml, "<SaveVersion>(\\d+)</SaveVersion>").Groups[1].Value);
+
+    // The save and the upload are HeroCode text (the code's tables live on its component).
+    static int LocalVersion(GameRun run) => Version(HeroCode.Decode(Prefs(run).GetProperty("XmlSave")[1].GetString()));
+
+    static int ServerVersion(GameRun run) =>
+        Version(new User_Data().JSONToXML(JsonDocument.Parse(File.ReadAllText(run.StateFile)).RootElement.GetProperty("accounts")[0].GetProperty("data").GetString()));
+}
