@@ -170,8 +170,10 @@ public static class HostProgram
         if (t == typeof(bool)) return bool.Parse(s);
         if (t.IsEnum) return Enum.Parse(t, s, true);
         if (t.IsPrimitive) return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
-        // An object of the scene by name: the GameObject, its Transform or the component wanted.
-        var go = SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s && g.activeInHierarchy) ?? SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s) ?? throw new ArgumentException("no object " + s);
+        // An object of the scene by name ("Name[n]": the n-th live one): the GameObject, its Transform or the component wanted.
+        int n = 1, open = s.LastIndexOf('[');
+        if (open > 0 && s.EndsWith("]")) { n = int.Parse(s[(open + 1)..^1]); s = s[..open]; }
+        var go = SceneBuilder.AllObjects().Where(g => g.name == s && g.activeInHierarchy).ElementAtOrDefault(n - 1) ?? (n == 1 ? SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s) : null) ?? throw new ArgumentException("no object " + s);
         return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.GetComponent(t);
     }
 

@@ -40,6 +40,9 @@ static class SceneBuilder
         s_Given = new HashSet<(Component, string)>(pending.SelectMany(p => p.Item2.EnumerateObject().Select(x => (p.Item1, x.Name))));
         s_Placed = root.GetComponentsInChildren<Component>(true).ToList();
         foreach (var c in s_Placed.ToArray()) Wire(c, c.gameObject, 0);
+        // A button made in the editor shows itself with the Image on its own object.
+        foreach (var sel in root.GetComponentsInChildren<UnityEngine.UI.Selectable>(true))
+            if (sel.targetGraphic == null) sel.targetGraphic = sel.GetComponent<UnityEngine.UI.Graphic>() ?? sel.gameObject.AddComponent<UnityEngine.UI.Image>();
         foreach (var file in files.Where(f => f.EndsWith(".values.json")))
             foreach (var entry in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateObject())
             {

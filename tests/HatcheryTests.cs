@@ -26,9 +26,10 @@ public class HatcheryTests
             // Fed its full demand of three Hatch Charms, the first egg hatches.
             .Concat(pickEgg).Concat(new[] { "tap UI_Hatchery.CostItem", "wait 1", "tap UI_ItemConsume.Btn_Max", "tap UI_ItemConsume.Btn_Ok", "wait 5", "tap UI_Hatchery.CloseUnitInfo" })
             .Concat(pickEgg).Concat(new[] { "tap UI_Hatchery.Btn_OpenPodanCheck", "tap UI_Hatchery.Btn_PodanFunction", "wait 5", "tap UI_Hatchery.CloseUnitInfo" })
-            .Concat(pickEgg).Concat(new[] { "tap UI_Hatchery.OpenDeleteView", "tap UI_Hatchery.DeleteEgg", "wait 1" })
+            .Concat(pickEgg).Concat(new[] { "tap UI_Hatchery.OpenDeleteView", "tap UI_Hatchery.CloseDeleteView", "tap UI_Hatchery.OpenDeleteView", "tap UI_Hatchery.DeleteEgg", "wait 1" })
             // The last egg gets one charm and stays in the nest; no egg is left to put in.
             .Concat(pickEgg).Concat(new[] { "tap UI_Hatchery.CostItem", "wait 1", "tap UI_ItemConsume.Btn_Ok", "wait 2", "tap UI_Hatchery.OpenSelectEggView", "wait 1" }).ToArray());
+        Assert.DoesNotContain("\n! ", first);
         Assert.Contains("[EggCount] 4", first);
         Assert.Contains("[Owned] 5", first);
         Assert.Contains("[Use] 3", first);

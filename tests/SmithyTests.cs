@@ -33,8 +33,9 @@ public class SmithyTests
             "press UI_Smithy.UpgradeButton Btn_OpenUpgradeSelecter", "wait 1",
             "tap UI_SmithyUpgradeSelectButton.BtnDown", "tap UI_SmithyUpgradeSelect.Close", "wait 1",
             "press UI_Smithy.UpgradeBtn Btn_Upgrade", "wait 1", "tap UI_SmithyPreview.Btn_Upgrade", "wait 3",
-            "press UI_Smithy.UpgradeButton Btn_OpenUpgradeSelecter", "wait 1",
+            "press UI_Smithy.UpgradeButton Btn_OpenUpgradeSelecter", "wait 1", "tap UI_Smithy.Btn_Pev", "wait 1",
         }).ToArray());
+        Assert.DoesNotContain("\n! ", first);
         Assert.Contains("(UpgradeButton does not respond)", first);
         Assert.Contains("(UpgradeBtn does not respond)", first);
         Assert.Contains("[ItemName] Training Sword", first);

@@ -38,7 +38,9 @@ public class StoreTests
         string pass = Operator.After(screen, "[Tip] Buy <color=orange>Full game pass</color>?").Replace(gem, "");
         Assert.Contains("[Text_GoodName] Gem pack", pass);
         Assert.DoesNotContain("[Text_GoodName] Coin pouch", pass);
-        Assert.Equal(2, pass.Split('\n').Count(l => l.StartsWith("[Txt] 4")));
+        Assert.Contains("[Txt] 4", pass);
+        Assert.Contains("[Txt] 4", Operator.After(pass, "[Tip] Buy <color=orange>Gem pack</color>?"));
+        Assert.DoesNotContain("[Txt_MoneyScore] 9", pass);
         // The gem tab's item good: checked, paid with gems, delivered through the gift box.
         Assert.Contains("[Text_GoodName] Coin pouch", gem);
         Assert.DoesNotContain("Badge case", gem);

@@ -21,20 +21,22 @@ public class WarehouseTests
             // The locked sword cannot be picked for deleting.
             .Concat(new[] { "tap UI_Warehouse.Btn_StartLock", "tap UI_Warehouse.OnButtonDown Field(Clone)", "tap UI_Warehouse.Btn_StartLock" })
             .Concat(DeleteFirst).Concat(new[] { "tap UI_Warehouse.DelItem", "wait 1" })
-            .Concat(new[] { "tap UI_Warehouse.BtnDrawArmor", "wait 2" }).Concat(DeleteFirst).Concat(new[] { "tap UI_Warehouse.DelItem", "wait 1", "tap UI_WarehouseItemDelCheck.Btn_OK", "wait 2" })
+            .Concat(new[] { "tap UI_Warehouse.BtnDrawArmor", "wait 2" }).Concat(DeleteFirst).Concat(new[] { "tap UI_Warehouse.DelItem", "wait 1", "tap UI_WarehouseItemDelCheck.Btn_Cancel", "wait 2" })
+            .Concat(DeleteFirst).Concat(new[] { "tap UI_Warehouse.DelItem", "wait 1", "tap UI_WarehouseItemDelCheck.Btn_OK", "wait 2" })
             .Concat(Open("BtnDrawArmor")).Concat(Open("BtnDrawAdornment"))
             .Concat(new[] { "tap UI_Warehouse.BtnDrawItems", "wait 3" }).Concat(DeleteFirst).Concat(new[] { "tap UI_ItemConsume.Btn_Ok", "wait 1", "tap UI_WarehouseItemDelCheck.Btn_OK", "wait 3", "tap UI_Warehouse.DelItem" })
             .Concat(Open("BtnDrawQuestItem")).Concat(Open("BtnDrawBuildShell")).Concat(new[] { "tap UI_Warehouse.Btn_Close", "wait 1",
                 // The welcome mail's keys take the freed slot; the eggs kept aside are shown on the overflow screen.
-                "tap ViewerStreet.BtnMailBox", "wait 2", "tap UI_MailBoxListBtn.BtnDown", "tap UI_MailBox.Btn_GetReward", "wait 4",
+                "tap ViewerStreet.BtnMailBox", "wait 2", "tap UI_MailBoxListBtn.BtnDown", "tap UI_MailBox.Btn_GetReward", "wait 3", "tap UI_MissionGetReward.Btn_Close", "wait 2",
                 "tap UI_ItemFull.Btn_CloseItemFullTip", "tap UI_ItemFull.Btn_SetItemType 4", "wait 2",
                 "tap UI_ItemFullFieldMyItem.OnItemIntoTrash", "wait 3", "tap UI_ItemFullFieldFullItem.OnTrashIntoItem", "wait 3",
                 "tap UI_ItemFull.Btn_OpenEndCheck", "tap UI_ItemFull.Btn_CloseFullItemView", "wait 1", "tap UI_MailBox.BackPev",
                 "tap ViewerStreet.BtnWarehouse", "wait 1", "tap UI_Warehouse.Btn_Close" }).ToArray());
-        System.IO.File.WriteAllText("/tmp/gear/ware_first.txt", first);
+        Assert.DoesNotContain("\n! ", first);
         Assert.Contains("[ItemName] Training Sword", first);
-        Assert.Single(Lines(first, "[Text] Selected"));
-        string deleted = first.Substring(first.IndexOf("[EquipInfo] Delete 1 selected items?"));
+        // Only the helmet is picked: once kept by Cancel, then deleted.
+        Assert.Equal(2, Lines(first, "[Text] Selected").Length);
+        string deleted = first.Substring(first.LastIndexOf("[EquipInfo] Delete 1 selected items?"));
         Assert.Contains("[ItemName] Leather Vest", deleted);
         Assert.Contains("[ItemName] Swift Ring", deleted);
         Assert.Contains("[Owned] 20", deleted);
@@ -48,7 +50,6 @@ public class WarehouseTests
 
         string again = run.Play(2, "device", SmithyTests.Again.Concat(new[] { "tap ViewerStreet.BtnWarehouse", "wait 2" })
             .Concat(DeleteFirst).Concat(new[] { "tap UI_Warehouse.DelItem" }).Concat(Open("BtnDrawArmor")).Concat(new[] { "tap UI_Warehouse.BtnDrawItems", "wait 3" }).ToArray());
-        System.IO.File.WriteAllText("/tmp/gear/ware_again.txt", again);
         Assert.DoesNotContain("Selected", again);
         Assert.Contains("[ItemName] Leather Vest", again);
         Assert.Contains("[Count] 5", again);

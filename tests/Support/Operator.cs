@@ -38,6 +38,6 @@ static class Operator
         "tap UI_BattleEnd.ExitGame", "wait 8",
     };
 
-    /// <summary>The screen's lines after the last one that starts with the given text.</summary>
-    public static string After(string screen, string mark) => screen.Substring(screen.LastIndexOf(mark, StringComparison.Ordinal));
+    /// <summary>The screen from the first line with the given text on.</summary>
+    public static string After(string screen, string mark) => screen.Substring(screen.IndexOf(mark, StringComparison.Ordinal));
 }
