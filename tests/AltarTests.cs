@@ -33,7 +33,6 @@ public class AltarTests
             "tap UI_StageSelectAltar.Play", "wait 4", "? played", "show",
         }).ToArray()));
 
-        System.IO.File.WriteAllText("/tmp/shop/altar.screen", screen);
         Assert.DoesNotContain("(btn does not respond)", screen);
         string listed = Operator.After(screen, "[text] 2");
         Assert.Contains("[text] 1", listed);

@@ -28,7 +28,7 @@ public class BattleTests
         run.StartServer();
         string screen = run.Play(2, "device", AtPortal.Concat(new[]
         {
-            "tap UI_StageSelect.Play", "tap UI_StageSelect.Btn_ColseItemInadequate",
+            "tap UI_StageSelect.NextStage", "tap UI_StageSelect.PevStage", "tap UI_StageSelect.Play", "tap UI_StageSelect.Btn_ColseItemInadequate",
             "tap UI_StageSelect.SelectModeView", "tap UI_StageSelect.SelectMode", "tap UI_StageSelect.Play", "wait 3",
             "key Escape", "wait 1", "tap Game.Play",
             // The jump skill, then a drag on the team flings it forward.
@@ -37,6 +37,7 @@ public class BattleTests
             "tap UI_Skill[2].BtnDown", "wait 0.8", "touch 640 200", "wait 0.73", "touch 640 200", "wait 0.73", "touch 640 200",
             "wait 25", "tap UI_BattleEnd.ExitGame", "wait 5", "show",
         }).ToArray());
+        Assert.Contains("[StageName] Green Fields", After(screen, "[StageName] Dark Cave"));
         Assert.Contains("[Text] You do not have the item this portal needs.", screen);
         Assert.Contains("[ModeName] Expedition", screen);
         Assert.Contains("[Text] Pause", screen);
