@@ -153,15 +153,18 @@ public static class HostProgram
         m.Invoke(target, values);
     }
 
-    // "Type.button Method [arg]": a tap on the Button held in that field, whose stored listener calls
-    // Method; a button that is off or not interactable does not respond.
+    // "Type.button Method [arg]": a tap on the Button held in that field (or on the button of the
+    // GameObject held there), whose stored listener calls Method on the same component, or
+    // "Other.Method [arg]" on another; a button that is off or not interactable does not respond.
     static void Press(string arg)
     {
         var words = arg.Split(new[] { ' ' }, 2);
         var target = Find(words[0], out var name);
-        var button = (Button)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target) ?? throw new ArgumentException("no button " + words[0]);
+        var held = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target);
+        var button = (held as GameObject)?.GetComponent<Button>() ?? held as Button ?? throw new ArgumentException("no button " + words[0]);
         if (!button.gameObject.activeInHierarchy || !button.interactable) { Out.WriteLine("(" + name + " does not respond)"); return; }
-        Tap(target.GetType().Name + "#" + target.gameObject.name + "." + words[1]);
+        var call = words[1].Split(' ')[0];
+        Tap(call.Contains('.') ? words[1] : target.GetType().Name + "#" + target.gameObject.name + "." + words[1]);
     }
 
     static object Convert(string s, Type t)

@@ -9,7 +9,7 @@ using Xunit;
 public class BattleTests
 {
     /// <summary>A new player home, past the town's first talk, at the portal.</summary>
-    static readonly string[] AtPortal = StartTests.NewPlayer.Concat(new[] { "tap DramaSystem.Skip_Mono", "wait 3", "tap ViewerStreet.BtnTeleport", "wait 2" }).ToArray();
+    static readonly string[] AtPortal = StartTests.NewPlayer.Concat(new[] { "tap ViewerStreet.BtnTeleport", "wait 2" }).ToArray();
 
     /// <summary>The device's save, decoded with the game's own encoding.</summary>
     static string Save(GameRun run)

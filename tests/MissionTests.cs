@@ -13,7 +13,7 @@ public class MissionTests
         run.StartServer();
         string first = run.Play(2, "device", StartTests.NewPlayer.Concat(new[]
         {
-            "press ButtonMissionLock.btn ToString", // the altar button is off until "Lab Work" is done
+            "press ButtonMissionLock.btn ViewerStreet.BtnAlter", // the altar button is off until "Lab Work" is done
             "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2", "tap UI_GameGuide.Btn_Close", "wait 1",
             "tap UI_MissionListButton[1].BtnDown", "wait 1", "tap UI_Mission.CancelMission", "wait 1", // a mainline mission stays
             "tap UI_MissionListButton[1].BtnDown", "wait 1", "tap UI_Mission.BackPev", "wait 1",
@@ -25,7 +25,7 @@ public class MissionTests
             "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2", "tap UI_MissionListButton[1].BtnDown", "wait 1",
             "tap UI_Mission.CompleteMission", "wait 2",
             "tap UI_MissionGetReward.Btn_Close", "wait 1", "tap UI_MissionGetReward.Btn_Close", "wait 1", "tap UI_MissionGetReward.Btn_Close", "wait 3",
-            "press ButtonMissionLock.btn ToString", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2",
+            "press ButtonMissionLock.btn ViewerStreet.BtnAlter", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2",
         }).ToArray());
         string home = first.Substring(first.IndexOf("[Txt_Coin]"));
         Assert.Contains("[LockBoard] Altar locked: finish Lab Work", first);
@@ -49,7 +49,7 @@ public class MissionTests
 
         string again = run.Play(2, "device", BarrackTests.Again.Concat(new[]
         {
-            "press ButtonMissionLock.btn ToString", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2",
+            "press ButtonMissionLock.btn ViewerStreet.BtnAlter", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2",
             "tap UI_MissionListButton[" + supply + "].BtnDown", "wait 1", "tap UI_Mission.CancelMission", "wait 2",
         }).ToArray());
         Assert.DoesNotContain("(btn does not respond)", again);
