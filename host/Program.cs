@@ -31,7 +31,7 @@ public static class HostProgram
             else if (args[i] == "--prefs") Environment.SetEnvironmentVariable("GAME_PREFS_DIR", args[++i]);
             else if (args[i] == "--log") Player.QuietLog = false;
             else if (args[i] == "--speed") Speed = float.Parse(args[++i], CultureInfo.InvariantCulture);
-            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--speed X] [--log]  (commands on stdin: tap, press, set, touch, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
+            else { Console.WriteLine("usage: Host [--scene N] [--prefs DIR] [--speed X] [--log]  (commands on stdin: tap, press, set, look, touch, wait, key, show, quit)"); return args[i] == "--help" ? 0 : 2; }
         }
         Start(scene);
         string line;
@@ -86,6 +86,7 @@ public static class HostProgram
                 case "tap": Tap(arg); break;
                 case "press": Press(arg); break;
                 case "set": Set(arg); break;
+                case "look": Look(arg); break;
                 case "touch": Touch(arg); break;
                 default: Out.WriteLine("? " + line); return true;
             }
@@ -193,6 +194,20 @@ public static class HostProgram
             Step();
         }
         HostInput.touches = phases[^1] == TouchPhase.Ended ? null : new[] { new Touch { position = at, phase = TouchPhase.Stationary } };
+    }
+
+    // "Type.field.member...": prints what the screen shows of something that is not a text (a colour, a fill).
+    static void Look(string arg)
+    {
+        var path = arg.Split('.');
+        object value = Find(path[0] + "." + path[1], out _);
+        foreach (var name in path.Skip(1))
+        {
+            var t = value.GetType();
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            value = t.GetField(name, any)?.GetValue(value) ?? t.GetProperty(name, any)?.GetValue(value) ?? throw new ArgumentException("no " + name + " in " + t.Name);
+        }
+        Out.WriteLine(arg + " = " + value);
     }
 
     // "Type.field text": the InputField in that field takes the text, as typed.

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>System settings: sound buttons, the advanced switches kept for the next start, the exit check and the game's own exit.</summary>
+/// <summary>System settings: the music button mutes and unmutes, the advanced switches kept for the next start, the exit check and the game's own exit.</summary>
 public class SettingsTests
 {
     static readonly string[] Settings = { "tap ViewerStreet.BtnSystemSetting", "tap UI_SystemSetting.Btn_AdvancedSettingsDisplay true", "tap UI_Switch_SetBatteHPType.Btn_OnSwDown" };
@@ -19,7 +19,9 @@ public class SettingsTests
         using var run = new GameRun();
         run.StartServer();
         string first = run.Play(2, "device", StartTests.NewPlayer.Concat(Settings).Concat(new[] { "tap UI_Switch_SetBatteUIPosition.Btn_OnSwDown",
-            "tap MusicBtn#Btn_Music.BtnSetVolume", "tap MusicBtn#Btn_Music.BtnSetVolume", "tap MusicBtn#Btn_Sound.BtnSetVolume" }).Concat(Leave).ToArray());
+            "tap MusicBtn#Btn_Music.BtnSetVolume", "look MusicBtn#Btn_Music.icon.color", "tap MusicBtn#Btn_Music.BtnSetVolume", "look MusicBtn#Btn_Music.icon.color" }).Concat(Leave).ToArray());
+        // Muted, the music button's icon turns grey; unmuted, white again.
+        Assert.Matches(@"icon\.color = RGBA\(0\.500, 0\.500, 0\.500, 1\.000\)[^=]*icon\.color = RGBA\(1\.000, 1\.000, 1\.000, 1\.000\)", first);
         Assert.Contains("[VersionTxt] Ver1.0", first);
         Assert.Contains("[Title] Advanced settings", first);
         Assert.DoesNotContain("\n! ", first);
