@@ -93,8 +93,18 @@ public class AccountTests
         Assert.Contains("[Txt_Gem] 120", run.Play(2, "device", StartTests.NewPlayer.Append("show").ToArray()));
         Assert.DoesNotContain("<Competence>HeroG_Package00</Competence>", LocalSave(run, "device"));
 
-        Operator.Edit(run, (s, a) => { a["gems"] = 75; a["stages"] = new JsonArray("HeroG_Package00"); });
-        Assert.Contains("[Txt_Gem] 75", run.Play(2, "device", Operator.Online("show")));
+        Operator.Edit(run, (s, a) =>
+        {
+            a["gems"] = 75;
+            a["stages"] = new JsonArray("HeroG_Package00");
+            s["store"] = new JsonArray(new JsonObject { ["type"] = "S", ["id"] = "Pass_Package00", ["price"] = 5 });
+        });
+        // The package the server holds shows in the store: its pass good is owned.
+        string again = run.Play(2, "device", Operator.Online("show", "tap UI_ServerSettingMail.DisplayAndSetBack ViewerStreet",
+            "tap UI_ServerSettingMail.TextUpdate owner@example.com", "press UI_ServerSettingMail.EnterBtn Btn_SendEmail", "wait 3",
+            "tap UI_TopInfo.Close", "wait 2", "tap UI_VesionUnlock.DisplayAndSetBack ViewerStreet", "wait 1", "tap UI_VesionUnlock.Buy", "wait 4", "show"));
+        Assert.Contains("[Txt_Gem] 75", again);
+        Assert.Contains("Owned", Operator.After(again, "Your mail address has been saved."));
         Assert.Contains("<Competence>HeroG_Package00</Competence>", LocalSave(run, "device"));
     }
 
