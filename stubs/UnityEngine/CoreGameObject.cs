@@ -61,8 +61,10 @@ namespace UnityEngine
             // [RequireComponent]: templates built from data list their components themselves, only the
             // RectTransform (which replaces the Transform) is added for them too.
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (req != null && !req.IsAbstract && (!m_IsAsset || req == typeof(RectTransform)) && GetComponent(req) == null) AddComponent(req);
+            {
+                var req = r.m_Type0;
+                if (req != null && !req.IsAbstract && (!m_IsAsset || req == typeof(RectTransform)) && GetComponent(req) == null) AddComponent(req);
+            }
             var c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
             if (c is MonoBehaviour mb) Runtime.AddBehaviour(mb);

@@ -53,16 +53,17 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor => false;
-        public static RuntimePlatform platform => Internal.Player.Platform;
-        public static string productName => Internal.Player.ProductName;
+        // The player is the game's Android build; no product name is set for it.
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static string productName => "";
         public static string version => Internal.Player.Version;
         public static int targetFrameRate { get; set; } = -1;
-        public static void OpenURL(string url) => Internal.Player.OpenedUrls.Add(url);
+        // There is no browser: the link only goes to the log.
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static void Quit()
         {
             PlayerPrefs.Save();
             Internal.Player.QuitRequested = true;
-            Internal.Player.RaiseQuitting();
         }
         // As in the engine, the load happens at the end of the current frame.
         public static void LoadLevel(int index) => Internal.Player.RequestLoad(index);
@@ -90,7 +91,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => s_Down[button];
         public static bool GetMouseButtonUp(int button) => s_Up[button];
         public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => s_KeysHeld.Contains(key);
         public static bool anyKey => s_KeysHeld.Count > 0 || s_Held[0] || s_Held[1] || s_Held[2];
         public static bool anyKeyDown => s_KeysDown.Count > 0 || s_Down[0] || s_Down[1] || s_Down[2];
         public static Touch[] touches => (Touch[])(Internal.HostInput.touches ?? Array.Empty<Touch>()).Clone();
@@ -147,25 +147,14 @@ namespace UnityEngine.Internal
     public static class Player
     {
         public static bool QuietLog { get; set; }
-        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.Android;
-        public static string ProductName { get; set; } = "";
         public static string Version { get; set; } = "";
-        public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested { get; internal set; }
-        public static event Action Quitting;
-        internal static void RaiseQuitting() => Quitting?.Invoke();
 
         /// <summary>Builds scene N into the (empty) scene: creates its GameObjects.</summary>
         public static Action<int> SceneBuilder { get; set; }
-        public static int LoadedLevel { get; private set; } = -1;
 
         /// <summary>Runs one frame of dt seconds (unscaled).</summary>
         public static void Step(float dt) => Runtime.Step(dt);
-        /// <summary>Runs frames of dt seconds until the given time has passed or Quit was called.</summary>
-        public static void RunFor(float seconds, float dt = 1f / 60f)
-        {
-            for (float t = 0; t < seconds && !QuitRequested; t += dt) Step(dt);
-        }
         /// <summary>Closes the player as the engine does when it quits: every object is disabled and destroyed.</summary>
         public static void Shutdown()
         {
@@ -177,7 +166,6 @@ namespace UnityEngine.Internal
         public static void LoadScene(int index)
         {
             Runtime.ClearScene();
-            LoadedLevel = index;
             SceneBuilder?.Invoke(index);
         }
 

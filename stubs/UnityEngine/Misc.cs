@@ -1,7 +1,6 @@
 // Stand-in for the engine's small services and attributes (Screen, SystemInfo, Profiler, ContextMenu,
 // RequireComponent, SerializeField, CreateAssetMenu, UnityEngine.SceneManagement): a plain
-// replacement so the game's code runs; no rendering/audio. The host sets the screen size with
-// Screen.SetResolution (default 1280x720).
+// replacement so the game's code runs; no rendering/audio. The screen is 1280x720.
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -10,13 +9,8 @@ namespace UnityEngine
 {
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = Math.Max(width, 1);
-            Screen.height = Math.Max(height, 1);
-        }
+        public static int width => 1280;
+        public static int height => 720;
     }
 
     public static class SystemInfo
@@ -47,17 +41,14 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]

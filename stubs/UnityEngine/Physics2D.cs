@@ -72,20 +72,14 @@ namespace UnityEngine
 
     public sealed class Rigidbody2D : Component
     {
-        [NonSerialized] public Vector2 velocity;
         public bool isKinematic;
-        public float mass = 1f;
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
-        {
-            float m = mass > 0 ? mass : 1f;
-            velocity += mode == ForceMode2D.Impulse ? force / m : force / m * Time.fixedDeltaTime;
-        }
+        // Bodies are not moved by the physics here: a force has nothing to act on.
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { }
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider != null ? collider.gameObject : null;
     }
 
     public static class Physics2D
@@ -112,7 +106,7 @@ namespace UnityEngine
                 if (t < 0f || t > distance) continue;
                 Vector3 p = ray.GetPoint(t);
                 if (!c.OverlapPoint(p)) continue;
-                hits.Add(new RaycastHit2D { point = p, distance = t, fraction = float.IsInfinity(distance) ? 0f : t / distance, collider = c });
+                hits.Add(new RaycastHit2D { distance = t, fraction = float.IsInfinity(distance) ? 0f : t / distance });
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits.ToArray();

@@ -34,7 +34,6 @@ namespace UnityEngine
         }
 
         public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
-        public int pixelWidth => (int)pixelRect.width;
         public int pixelHeight => (int)pixelRect.height;
         public float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
 
@@ -62,8 +61,6 @@ namespace UnityEngine
         public RenderMode renderMode;
         public Camera worldCamera;
         public int sortingOrder;
-        public float planeDistance = 100f;
-        public float scaleFactor = 1f;
 
         public int renderOrder
         {
@@ -78,7 +75,7 @@ namespace UnityEngine
         public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
 
         // Lays out every screen-space root canvas over the screen as the engine does before drawing:
-        // centred, sized to the screen divided by the scale factor (from an enabled CanvasScaler).
+        // centred and sized to the screen (a camera's canvas at the default plane distance, 100).
         public static void ForceUpdateCanvases()
         {
             foreach (var c in FindObjectsOfType<Canvas>())
@@ -88,19 +85,17 @@ namespace UnityEngine
         {
             var rt = transform as RectTransform;
             if (rt == null || renderMode == RenderMode.WorldSpace) return;
-            var scaler = GetComponent<UI.CanvasScaler>();
-            if (scaler != null && scaler.enabled) scaleFactor = scaler.ScaleFor(Screen.width, Screen.height);
             Camera cam = renderMode == RenderMode.ScreenSpaceCamera ? worldCamera : null;
             float unit = 1f;
             Vector3 pos = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
             if (cam != null)
             {
                 unit = cam.orthographicSize * 2f / Math.Max(cam.pixelHeight, 1);
-                pos = cam.transform.position + Vector3.forward * planeDistance;
+                pos = cam.transform.position + Vector3.forward * 100f;
             }
             rt.anchorMin = rt.anchorMax = rt.pivot = new Vector2(0.5f, 0.5f);
-            rt.sizeDelta = new Vector2(Screen.width, Screen.height) / scaleFactor;
-            rt.localScale = Vector3.one * (scaleFactor * unit);
+            rt.sizeDelta = new Vector2(Screen.width, Screen.height);
+            rt.localScale = Vector3.one * unit;
             rt.position = pos;
         }
     }
@@ -199,12 +194,6 @@ namespace UnityEngine
             if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
             m_Pixels[y * m_Width + x] = c;
         }
-        public Color[] GetPixels() => (Color[])m_Pixels.Clone();
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length < m_Pixels.Length) throw new ArgumentException("Array size must be at least width*height");
-            Array.Copy(colors, m_Pixels, m_Pixels.Length);
-        }
         public Color32[] GetPixels32()
         {
             var r = new Color32[m_Pixels.Length];
@@ -233,11 +222,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-    }
+    public sealed class Font : Object { }
 
     public sealed class GUIText : Behaviour
     {
