@@ -135,14 +135,29 @@ public static class HostProgram
         int dot = spec.LastIndexOf('.');
         member = spec.Substring(dot + 1);
         var who = spec.Substring(0, dot).Split('#');
-        // "Type[n]" or "Type#Object[n]": the n-th live one (1 = first made), e.g. one of a list's like fields.
-        int n = 0, open = who[^1].LastIndexOf('[');
-        if (open > 0 && who[^1].EndsWith("]")) { n = int.Parse(who[^1][(open + 1)..^1]); who[^1] = who[^1][..open]; }
+        who[^1] = Indexed(who[^1], out int n);
         var type = typeof(HeroG_Process).Assembly.GetType(who[0]) ?? throw new ArgumentException("no type " + who[0]);
-        var all = SceneBuilder.AllObjects().SelectMany(g => g.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c) && (who.Length < 2 || c.gameObject.name == who[1])).ToList();
-        if (n > 0) return all.Where(c => c.gameObject.activeInHierarchy).ElementAtOrDefault(n - 1) ?? throw new ArgumentException("no live " + spec);
-        return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault() ?? throw new ArgumentException("no live " + spec);
+        var all = SceneBuilder.AllObjects().SelectMany(g => g.GetComponents<Component>()).Where(c => type.IsInstanceOfType(c) && (who.Length < 2 || c.gameObject.name == who[1]));
+        return Pick(all, c => c.gameObject, n) ?? throw new ArgumentException("no live " + spec);
     }
+
+    // "Name[n]" (n from 1, in the order made, e.g. the rows of a list copied from one template): the name and n; 0 without an index.
+    static string Indexed(string s, out int n)
+    {
+        int open = s.LastIndexOf('[');
+        n = open > 0 && s.EndsWith("]") ? int.Parse(s[(open + 1)..^1]) : 0;
+        return n > 0 ? s[..open] : s;
+    }
+
+    // The n-th live one; without an index the first live one, else the first at all.
+    static T Pick<T>(IEnumerable<T> all, Func<T, GameObject> of, int n) where T : class
+    {
+        var list = all.ToList();
+        var live = list.Where(x => of(x).activeInHierarchy);
+        return n > 0 ? live.ElementAtOrDefault(n - 1) : live.FirstOrDefault() ?? list.FirstOrDefault();
+    }
+
+    const BindingFlags AnyField = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
     static void Tap(string arg)
     {
@@ -161,7 +176,7 @@ public static class HostProgram
     {
         var words = arg.Split(new[] { ' ' }, 2);
         var target = Find(words[0], out var name);
-        var held = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(target);
+        var held = target.GetType().GetField(name, AnyField)?.GetValue(target);
         var button = (held as GameObject)?.GetComponent<Button>() ?? held as Button ?? throw new ArgumentException("no button " + words[0]);
         if (!button.gameObject.activeInHierarchy || !button.interactable) { Out.WriteLine("(" + name + " does not respond)"); return; }
         var call = words[1].Split(' ')[0];
@@ -175,9 +190,8 @@ public static class HostProgram
         if (t.IsEnum) return Enum.Parse(t, s, true);
         if (t.IsPrimitive) return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         // An object of the scene by name ("Name[n]": the n-th live one): the GameObject, its Transform or the component wanted.
-        int n = 1, open = s.LastIndexOf('[');
-        if (open > 0 && s.EndsWith("]")) { n = int.Parse(s[(open + 1)..^1]); s = s[..open]; }
-        var go = SceneBuilder.AllObjects().Where(g => g.name == s && g.activeInHierarchy).ElementAtOrDefault(n - 1) ?? (n == 1 ? SceneBuilder.AllObjects().FirstOrDefault(g => g.name == s) : null) ?? throw new ArgumentException("no object " + s);
+        var name = Indexed(s, out int n);
+        var go = Pick(SceneBuilder.AllObjects().Where(g => g.name == name), g => g, n) ?? throw new ArgumentException("no object " + s);
         return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.GetComponent(t);
     }
 
@@ -204,8 +218,7 @@ public static class HostProgram
         foreach (var name in path.Skip(1))
         {
             var t = value.GetType();
-            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            value = t.GetField(name, any)?.GetValue(value) ?? t.GetProperty(name, any)?.GetValue(value) ?? throw new ArgumentException("no " + name + " in " + t.Name);
+            value = t.GetField(name, AnyField)?.GetValue(value) ?? t.GetProperty(name, AnyField)?.GetValue(value) ?? throw new ArgumentException("no " + name + " in " + t.Name);
         }
         Out.WriteLine(arg + " = " + value);
     }
@@ -215,7 +228,7 @@ public static class HostProgram
     {
         var words = arg.Split(new[] { ' ' }, 2);
         var target = Find(words[0], out var name);
-        var field = target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? throw new ArgumentException("no field " + words[0]);
+        var field = target.GetType().GetField(name, AnyField) ?? throw new ArgumentException("no field " + words[0]);
         var input = (InputField)field.GetValue(target);
         input.text = words.Length > 1 ? words[1] : "";
     }

@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The account jobs against the server stand-in: save and load, mail and transfer, gems and unlocks, launch lock.</summary>
@@ -10,19 +9,6 @@ public class AccountTests
 {
     static string[] Type(string view, string field, string handler, string text) => new[] { "set " + view + "." + field + " " + text, "tap " + view + "." + handler + " " + text };
 
-    static string Decode(string coded)
-    {
-        if (UnityEngine.Object.FindObjectOfType<HeroCode>() == null) new GameObject("HeroCode").AddComponent<HeroCode>();
-        return HeroCode.Decode(coded);
-    }
-
-    static string Pref(GameRun run, string device, string key)
-    {
-        var prefs = JsonNode.Parse(File.ReadAllText(Path.Combine(run.Folder, device, "prefs.json")));
-        return prefs[key]?[1]?.GetValue<string>() ?? "";
-    }
-
-    static string LocalSave(GameRun run, string device) => Decode(Pref(run, device, "XmlSave"));
     static int SaveVersion(string save) => int.Parse(Regex.Match(save, "<SaveVersion>(\\d+)</SaveVersion>").Groups[1].Value);
 
     [Fact]
@@ -32,15 +18,14 @@ public class AccountTests
         run.StartServer();
         string first = run.Play(2, "device", StartTests.NewPlayer);
         Assert.Contains("(EnterBtn does not respond)", first);
-        string save = LocalSave(run, "device");
+        string save = run.LocalSave("device");
         Assert.Contains("<PlayerName>Tester</PlayerName>", save);
-        Assert.Contains("Tester", Decode(Operator.Account(run)["data"].GetValue<string>()));
+        Assert.Contains("Tester", GameRun.Decode(Operator.Account(run)["data"].GetValue<string>()));
 
-        string again = run.Play(2, "device", "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-            "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6", "show");
+        string again = run.Play(2, "device", StartTests.Offline.Append("show").ToArray());
         Assert.Contains("[Txt_Coin]", again);
         Assert.DoesNotContain("Tap the scroll edge", again);
-        Assert.True(SaveVersion(LocalSave(run, "device")) > SaveVersion(save), "closing the game offline saves");
+        Assert.True(SaveVersion(run.LocalSave("device")) > SaveVersion(save), "closing the game offline saves");
     }
 
     [Fact]
@@ -62,10 +47,10 @@ public class AccountTests
         Assert.Contains("This mail address is already in use.", binding);
         Assert.Contains("Your mail address has been saved.", binding);
         string code = Regex.Match(binding, "\\[Code\\] (\\w{9})\\n").Groups[1].Value;
-        Assert.Equal(code, Pref(run, "old", "HeroG_TransfreCode"));
+        Assert.Equal(code, run.Pref("old", "HeroG_TransfreCode"));
 
         string transcode = "UI_ServerTranscode";
-        string moved = run.Play(2, "new", new[] { "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3", "tap UI_ServerRegistered.Btn_Transcode", "wait 1" }
+        string moved = run.Play(2, "new", StartTests.TitleAndTerms.Concat(new[] { "tap UI_ServerRegistered.Btn_Transcode", "wait 1" })
             .Concat(Type(transcode, "Input_Mail", "InputUpdate_Mail", "ann@example.com"))
             .Concat(Type(transcode, "Input_Trans", "InputUpdate_Trans", code.Substring(1))).Append("press " + transcode + ".EnterBtn Btn_SendTranscode")
             .Concat(Type(transcode, "Input_Trans", "InputUpdate_Trans", "000000000")).Concat(new[] { "press " + transcode + ".EnterBtn Btn_SendTranscode", "wait 3", "tap UI_TopInfo.Close" })
@@ -75,13 +60,13 @@ public class AccountTests
         Assert.Contains("Your data has been transferred.", moved);
         Assert.Contains("[Txt_Coin]", moved);
         Assert.DoesNotContain("Tap the scroll edge", moved);
-        Assert.Equal(Pref(run, "old", "HeroG_Key"), Pref(run, "new", "HeroG_Key"));
-        Assert.Equal("Tester", Pref(run, "new", "HeroG_PlayerName"));
+        Assert.Equal(run.Pref("old", "HeroG_Key"), run.Pref("new", "HeroG_Key"));
+        Assert.Equal("Tester", run.Pref("new", "HeroG_PlayerName"));
 
         string back = run.Play(2, "old", Operator.Online("show"));
         Assert.Contains("Your data was moved to another device.", back);
-        Assert.Equal("", Pref(run, "old", "HeroG_Key"));
-        Assert.Equal("", Pref(run, "old", "XmlSave"));
+        Assert.Equal("", run.Pref("old", "HeroG_Key"));
+        Assert.Equal("", run.Pref("old", "XmlSave"));
     }
 
     [Fact]
@@ -91,7 +76,7 @@ public class AccountTests
         File.WriteAllText(run.StateFile, "{\"startGems\":120}");
         run.StartServer();
         Assert.Contains("[Txt_Gem] 120", run.Play(2, "device", StartTests.NewPlayer.Append("show").ToArray()));
-        Assert.DoesNotContain("<Competence>HeroG_Package00</Competence>", LocalSave(run, "device"));
+        Assert.DoesNotContain("<Competence>HeroG_Package00</Competence>", run.LocalSave("device"));
 
         Operator.Edit(run, (s, a) =>
         {
@@ -105,7 +90,7 @@ public class AccountTests
             "tap UI_TopInfo.Close", "wait 2", "tap UI_VesionUnlock.DisplayAndSetBack ViewerStreet", "wait 1", "tap UI_VesionUnlock.Buy", "wait 4", "show"));
         Assert.Contains("[Txt_Gem] 75", again);
         Assert.Contains("Owned", Operator.After(again, "Your mail address has been saved."));
-        Assert.Contains("<Competence>HeroG_Package00</Competence>", LocalSave(run, "device"));
+        Assert.Contains("<Competence>HeroG_Package00</Competence>", run.LocalSave("device"));
     }
 
     [Fact]
@@ -119,7 +104,7 @@ public class AccountTests
 
         Operator.Edit(run, (s, a) => a["lock"] = "L13");
         Assert.Contains("[CheaterText]", run.Play(2, "device", "wait 6", "show"));
-        Assert.Equal("1", Pref(run, "device", "Cheat"));
+        Assert.Equal("1", run.Pref("device", "Cheat"));
         // From now on the local cheat flag reports the device (JZ0j): the server confirms the lock,
         // the save is sent with the default hero and the device stays stopped.
         string hero = Operator.Account(run)["hero"].GetValue<string>();

@@ -34,7 +34,7 @@ public class AchievementTests
         Assert.Contains("[Done] Reward claimed", done);
         Assert.Contains("[Txt_Badge] 10", done);
 
-        string again = run.Play(2, "device", BarrackTests.Again.Concat(new[] { "tap UI_Achievement.DisplayAndSetBack ViewerStreet", "wait 3", "show" }).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap UI_Achievement.DisplayAndSetBack ViewerStreet", "wait 3", "show" }).ToArray());
         Assert.Contains("[Done] Reward claimed", again);
         Assert.DoesNotContain("Claim reward", again);
         Assert.DoesNotContain("[Name] Settling In", again);

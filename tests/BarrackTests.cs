@@ -4,13 +4,6 @@ using Xunit;
 /// <summary>The barrack, opened from the home screen: team positions, troop gear and expelling a troop, kept in the save.</summary>
 public class BarrackTests
 {
-    /// <summary>A second start on the same device: terms, offline, home.</summary>
-    public static readonly string[] Again =
-    {
-        "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-        "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6",
-    };
-
     [Fact]
     public void Barrack_PutsATroopInFrontWithGear_ExpelsAnother_AndTheSaveKeepsIt()
     {
@@ -41,7 +34,7 @@ public class BarrackTests
         Assert.Contains("[Text] Expel this troop for good?", first);
         Assert.Contains("[Capacity] 11/5", first);
 
-        string again = run.Play(2, "device", Again.Concat(new[] { "tap ViewerStreet.BtnBarrack", "wait 2", "tap UI_Barrack.Select Front", "wait 2", "show" }).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap ViewerStreet.BtnBarrack", "wait 2", "tap UI_Barrack.Select Front", "wait 2", "show" }).ToArray());
         string front = again.Substring(again.IndexOf("[Name]"));
         Assert.StartsWith("[Name] Halberd Squad", front);
         Assert.Contains("Equipment affixes", front);

@@ -1,8 +1,4 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
-using UnityEngine;
 using Xunit;
 
 /// <summary>The portal's battles from home: a stage played to a win and one to a loss, each back home.</summary>
@@ -10,16 +6,6 @@ public class BattleTests
 {
     /// <summary>A new player home, past the town's first talk, at the portal.</summary>
     static readonly string[] AtPortal = StartTests.NewPlayer.Concat(new[] { "tap ViewerStreet.BtnTeleport", "wait 2" }).ToArray();
-
-    /// <summary>The device's save, decoded with the game's own encoding.</summary>
-    static string Save(GameRun run)
-    {
-        if (Object.FindObjectOfType<HeroCode>() == null) new GameObject("HeroCode").AddComponent<HeroCode>();
-        var prefs = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Path.Combine(run.Folder, "device", "prefs.json")));
-        return HeroCode.Decode(prefs["XmlSave"][1]);
-    }
-
-    static string After(string screen, string mark) => screen.Substring(screen.IndexOf(mark) + mark.Length);
 
     [Fact]
     public void Win_KeyedStageRefusedThenExpeditionWonWithSkillAndJump_RewardsSettledAndSaved()
@@ -37,7 +23,7 @@ public class BattleTests
             "tap UI_Skill[2].BtnDown", "wait 0.8", "touch 640 200", "wait 0.73", "touch 640 200", "wait 0.73", "touch 640 200",
             "wait 25", "tap UI_BattleEnd.ExitGame", "wait 5", "show",
         }).ToArray());
-        Assert.Contains("[StageName] Green Fields", After(screen, "[StageName] Dark Cave"));
+        Assert.Contains("[StageName] Green Fields", Operator.After(screen, "[StageName] Dark Cave"));
         Assert.Contains("[Text] You do not have the item this portal needs.", screen);
         Assert.Contains("[ModeName] Expedition", screen);
         Assert.Contains("[Text] Pause", screen);
@@ -47,9 +33,9 @@ public class BattleTests
         Assert.Matches(@"\[GameTimeDisplay\] Time : \d+s", screen);
         Assert.Contains("[Name] Portal Keyx3", screen);
         string coins = System.Text.RegularExpressions.Regex.Matches(screen, @"\[GameCoinDisplay\] Coins : (\d+)").Last().Groups[1].Value;
-        Assert.Contains("[Txt_Coin] " + coins, After(screen, "Portal Keyx3"));
+        Assert.Contains("[Txt_Coin] " + coins, Operator.After(screen, "Portal Keyx3"));
 
-        string save = Save(run);
+        string save = run.LocalSave("device");
         Assert.Contains("<Item><ID>3</ID><Count>3</Count>", save);
         Assert.Contains("<Stage><ID>1</ID><Level>2</Level>", save);
         Assert.Contains("<M><id>1</id><kill>3</kill>", save);
@@ -68,9 +54,9 @@ public class BattleTests
         Assert.Contains("[StageName] Dark Cave", screen);
         Assert.Contains("[Text] Defeat", screen);
         Assert.DoesNotContain("[GameCoinDisplay]", screen);
-        Assert.Contains("[Txt_Coin] 0", After(screen, "[Text] Defeat"));
+        Assert.Contains("[Txt_Coin] 0", Operator.After(screen, "[Text] Defeat"));
 
-        string save = Save(run);
+        string save = run.LocalSave("device");
         Assert.Contains("<Items></Items>", save);
         Assert.Contains("<Stage><ID>2</ID><Level>1</Level>", save);
         Assert.DoesNotContain("<kill>", save);

@@ -9,12 +9,6 @@ using Xunit;
 /// <summary>The monster book and the troop book, opened from home as the home screen's buttons open them.</summary>
 public class BookTests
 {
-    public static readonly string[] Offline =
-    {
-        "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-        "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6",
-    };
-
     static T Live<T>() where T : MonoBehaviour => Object.FindObjectOfType<T>() ?? new GameObject(typeof(T).Name).AddComponent<T>();
 
     /// <summary>The device's save, read and written through the game's own encoding.</summary>
@@ -62,7 +56,7 @@ public class BookTests
 
         string prefs = Path.Combine(run.Folder, "device", "prefs.json");
         RecordKills(prefs, (1, 3), (2, 1200));
-        string screen = run.Play(2, "device", Offline.Concat(new[]
+        string screen = run.Play(2, "device", StartTests.Offline.Concat(new[]
         {
             "tap UI_MonsterBook.DisplayAndSetBack ViewerStreet", "wait 1",
             "tap UI_MonsterBook.Btn_Select_Legend", "tap UI_MonsterBook.Btn_Select_Boss",

@@ -22,8 +22,7 @@ public class BuildEditorTests
         // The shell's team (+20) and all-unit (+10) affixes on the 30 HP troop.
         Assert.Contains("HP: 60 ", first);
 
-        string again = run.Play(2, "device", new[] { "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-            "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6" }.Concat(edit).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(edit).ToArray());
         Assert.Equal(new[] { "Stone Barrack" }, GameMasterTests.Lines(again, "[BuildingName] "));
     }
 }

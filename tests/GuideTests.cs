@@ -25,7 +25,7 @@ public class GuideTests
         Assert.Contains("[BookTitle] Getting started\n[Text] Next >\n[Title] Getting started", screen);
         Assert.Contains("[BookTitle] Getting started\n[Text] < Back\n[Title] Getting started", screen);
 
-        string again = run.Play(2, "device", BookTests.Offline.Concat(new[] { "tap ViewerStreet.BtnTeleport", "wait 1", "show" }).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap ViewerStreet.BtnTeleport", "wait 1", "show" }).ToArray());
         Assert.Contains("[StageName]", again);
         Assert.DoesNotContain("[BookTitle]", again);
     }
@@ -47,7 +47,7 @@ public class GuideTests
         Assert.Equal(1, Count(screen, "[GuideText] Every troop class"));
         Assert.DoesNotContain("[GuideText]", screen.Substring(second + 20));
 
-        string again = run.Play(2, "device", BookTests.Offline.Concat(new[] { "tap UI_TroopBook.DisplayAndSetBack ViewerStreet", "wait 2", "show" }).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap UI_TroopBook.DisplayAndSetBack ViewerStreet", "wait 2", "show" }).ToArray());
         Assert.Contains("[TroopName] Chick Squad", again);
         Assert.DoesNotContain("[GuideText]", again);
     }

@@ -39,7 +39,7 @@ public class HatcheryTests
         Assert.Contains("[BorthCount] x1", first);
         Assert.Contains("You have no egg to hatch.", first.Substring(first.LastIndexOf("[EggCount] 1")));
 
-        string again = run.Play(2, "device", SmithyTests.Again.Concat(new[] { "tap ViewerStreet.BtnHatchery", "wait 2", "show", "tap UI_Hatchery.BackPev",
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap ViewerStreet.BtnHatchery", "wait 2", "show", "tap UI_Hatchery.BackPev",
             "tap ViewerStreet.BtnBarrack", "wait 1", "tap UI_Barrack.Select Front", "wait 2" }).ToArray());
         string nest = again.Substring(again.IndexOf("[Title] Hatchery"));
         Assert.Contains("[BorthCount] x1", nest);

@@ -33,7 +33,7 @@ public class HeroEquipTests
         Assert.DoesNotContain("Damage: 6~10", worn);
         Assert.DoesNotContain("Move speed: 1.2 ", worn);
 
-        string again = run.Play(2, "device", BarrackTests.Again.Concat(new[] { "tap ViewerStreet.BtnHeroHouse", "wait 2", "show" }).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap ViewerStreet.BtnHeroHouse", "wait 2", "show" }).ToArray());
         Assert.Equal(worn, Values(again));
     }
 }

@@ -47,7 +47,7 @@ public class MissionTests
         int supply = rows.IndexOf("Supply Run") + 1;
         Assert.True(supply > 0);
 
-        string again = run.Play(2, "device", BarrackTests.Again.Concat(new[]
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[]
         {
             "press ButtonMissionLock.btn ViewerStreet.BtnAlter", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2",
             "tap UI_MissionListButton[" + supply + "].BtnDown", "wait 1", "tap UI_Mission.CancelMission", "wait 2",

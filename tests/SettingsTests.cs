@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 /// <summary>System settings: the music button mutes and unmutes, the advanced switches kept for the next start, the exit check and the game's own exit.</summary>
@@ -15,7 +14,6 @@ public class SettingsTests
     [Fact]
     public void Settings_SwitchesAreKeptAndTheExitSavesUploadsWhenLoggedInAndQuits()
     {
-        if (Object.FindObjectOfType<HeroCode>() == null) new GameObject("HeroCode").AddComponent<HeroCode>();
         using var run = new GameRun();
         run.StartServer();
         string first = run.Play(2, "device", StartTests.NewPlayer.Concat(Settings).Concat(new[] { "tap UI_Switch_SetBatteUIPosition.Btn_OnSwDown",
@@ -34,26 +32,18 @@ public class SettingsTests
         Assert.Equal(saved - 1, uploaded);
 
         // Offline next start: the kept switch turns off from on; the exit saves on the device and uploads nothing.
-        string again = run.Play(2, "device", new[] { "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-            "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6" }.Concat(Settings).Concat(Leave).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(Settings).Concat(Leave).ToArray());
         Assert.Equal(2, Regex.Matches(again, @"\[Title\] Settings").Count);
         Assert.Equal(("0", "1"), Setting(run));
         Assert.True(LocalVersion(run) > saved);
         Assert.Equal(uploaded, ServerVersion(run));
     }
 
-    static JsonElement Prefs(GameRun run) => JsonDocument.Parse(File.ReadAllText(Path.Combine(run.Folder, "device", "prefs.json"))).RootElement;
-
-    static (string, string) Setting(GameRun run)
-    {
-        var prefs = Prefs(run);
-        return (prefs.GetProperty("GameSetting_isLagcyHpBar")[1].GetString(), prefs.GetProperty("GameSetting_BattleUI_Flip")[1].GetString());
-    }
+    static (string, string) Setting(GameRun run) => (run.Pref("device", "GameSetting_isLagcyHpBar"), run.Pref("device", "GameSetting_BattleUI_Flip"));
 
     static int Version(string xml) => int.Parse(Regex.Match(xml, "<SaveVersion>(\\d+)</SaveVersion>").Groups[1].Value);
 
-    // The save and the upload are HeroCode text (the code's tables live on its component).
-    static int LocalVersion(GameRun run) => Version(HeroCode.Decode(Prefs(run).GetProperty("XmlSave")[1].GetString()));
+    static int LocalVersion(GameRun run) => Version(run.LocalSave("device"));
 
     static int ServerVersion(GameRun run) =>
         Version(new User_Data().JSONToXML(JsonDocument.Parse(File.ReadAllText(run.StateFile)).RootElement.GetProperty("accounts")[0].GetProperty("data").GetString()));

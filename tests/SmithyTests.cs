@@ -4,13 +4,6 @@ using Xunit;
 /// <summary>The smithy, opened from the home screen: one piece of gear melted into another, kept in the save.</summary>
 public class SmithyTests
 {
-    /// <summary>A second start on the same device: terms, offline, home.</summary>
-    public static readonly string[] Again =
-    {
-        "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-        "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6",
-    };
-
     static readonly string[] ChooseTarget =
     {
         "tap ViewerStreet.BtnSmithy", "wait 2", "tap UI_Smithy.Btn_OpenEquipSelecter", "wait 1",
@@ -45,7 +38,7 @@ public class SmithyTests
         Assert.Contains("[EquipLevel] +1", upgraded);
         Assert.Contains("You have nothing that can be used as material.", upgraded.Substring(upgraded.IndexOf("[EquipLevel] +1")));
 
-        string again = run.Play(2, "device", Again.Concat(ChooseTarget).Concat(new[] { "press UI_Smithy.UpgradeButton Btn_OpenUpgradeSelecter", "wait 1" }).ToArray());
+        string again = run.Play(2, "device", StartTests.Offline.Concat(ChooseTarget).Concat(new[] { "press UI_Smithy.UpgradeButton Btn_OpenUpgradeSelecter", "wait 1" }).ToArray());
         Assert.Contains("[Level] +1", again);
         Assert.Contains("[EquipLevel] +1", again);
         Assert.Contains("You have nothing that can be used as material.", again);

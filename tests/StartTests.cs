@@ -4,15 +4,23 @@ using Xunit;
 /// <summary>The program's start: the trial gate, then launcher to home.</summary>
 public class StartTests
 {
-    /// <summary>The way home of a new player, as typed at the host (a one-character name first).</summary>
-    public static readonly string[] NewPlayer =
+    /// <summary>Every start up to the account screens: the title's button, then the terms agreed.</summary>
+    public static readonly string[] TitleAndTerms =
     {
         "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
+    };
+
+    /// <summary>The way home of a new player, as typed at the host (a one-character name first).</summary>
+    public static readonly string[] NewPlayer = TitleAndTerms.Concat(new[]
+    {
         "tap UI_ServerRegistered.NameUpdate T", "press UI_ServerRegistered.EnterBtn CreateAccont",
         "tap UI_ServerRegistered.NameUpdate Tester", "press UI_ServerRegistered.EnterBtn CreateAccont", "wait 3",
         "tap UI_TopInfo.Close", "wait 2", "tap UI_ServerSelectMode_Login.Btn_OnlineMode", "wait 8",
         "tap UI_OpScroll.Close", "wait 5",
-    };
+    }).ToArray();
+
+    /// <summary>A returning player home offline (no registration; the terms again, as the code resets them).</summary>
+    public static readonly string[] Offline = TitleAndTerms.Concat(new[] { "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6" }).ToArray();
 
     [Fact]
     public void TrialGate_ShowsItsMessageAndLoadsNothingElse()
@@ -37,8 +45,7 @@ public class StartTests
         Assert.Contains("[Txt_Coin]", first.Substring(first.IndexOf("Account created")));
         Assert.Contains("\"key\"", System.IO.File.ReadAllText(run.StateFile));
 
-        string again = run.Play(2, "device", "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-            "tap UI_ServerSelectMode_Login.Btn_OfflineMode", "wait 6", "show");
+        string again = run.Play(2, "device", Offline.Append("show").ToArray());
         Assert.DoesNotContain("Account created", again);
         Assert.Contains("[Txt_Coin]", again);
     }

@@ -40,7 +40,7 @@ public class TechnologyTests
         Assert.Contains("[Capacity] 0/8", after);
 
         // Started offline, the gem research asks for the server, then pays 5 of the 8 gems; the next level costs 10.
-        string again = run.Play(2, "device", BarrackTests.Again.Concat(new[]
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[]
         {
             "tap ViewerStreet.BtnTechnology", "wait 3", "tap UI_Technology.DrawFacility", "wait 2",
             "tap UI_Technology.DrawSpecial", "wait 2", "tap UI_TechnologyItem[1].TecDown", "wait 1",

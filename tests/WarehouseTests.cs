@@ -48,7 +48,7 @@ public class WarehouseTests
         Assert.Contains("[MyCount] 5", full);
         Assert.Contains("[Text] Leave? Everything left over is lost.", full);
 
-        string again = run.Play(2, "device", SmithyTests.Again.Concat(new[] { "tap ViewerStreet.BtnWarehouse", "wait 2" })
+        string again = run.Play(2, "device", StartTests.Offline.Concat(new[] { "tap ViewerStreet.BtnWarehouse", "wait 2" })
             .Concat(DeleteFirst).Concat(new[] { "tap UI_Warehouse.DelItem" }).Concat(Open("BtnDrawArmor")).Concat(new[] { "tap UI_Warehouse.BtnDrawItems", "wait 3" }).ToArray());
         Assert.DoesNotContain("Selected", again);
         Assert.Contains("[ItemName] Leather Vest", again);

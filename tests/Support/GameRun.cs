@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using System.Threading;
+using UnityEngine;
 
 /// <summary>
 /// The game as a player starts it: the server stand-in on a free port of this machine, then the
@@ -38,6 +40,20 @@ public sealed class GameRun : IDisposable
     }
 
     static string Dll(string project, string name) => Path.Combine(Root, project, "bin", Config, "net10.0", name + ".dll");
+
+    /// <summary>A PlayerPrefs value of a device ("" when unset).</summary>
+    public string Pref(string device, string key) =>
+        JsonNode.Parse(File.ReadAllText(Path.Combine(Folder, device, "prefs.json")))[key]?[1]?.GetValue<string>() ?? "";
+
+    /// <summary>The device's save, decoded.</summary>
+    public string LocalSave(string device) => Decode(Pref(device, "XmlSave"));
+
+    /// <summary>The save and the uploads are the game's own HeroCode text (its tables live on its component).</summary>
+    public static string Decode(string coded)
+    {
+        if (UnityEngine.Object.FindObjectOfType<HeroCode>() == null) new GameObject("HeroCode").AddComponent<HeroCode>();
+        return HeroCode.Decode(coded);
+    }
 
     public void StartServer()
     {

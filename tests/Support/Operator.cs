@@ -23,11 +23,8 @@ static class Operator
     public static JsonObject Account(GameRun run) => JsonNode.Parse(File.ReadAllText(run.StateFile))["accounts"][0].AsObject();
 
     /// <summary>A returning player logging in online, then the given lines.</summary>
-    public static string[] Online(params string[] then) => new[]
-    {
-        "wait 12", "tap HeroG_StartTitle.HideUI", "wait 2", "tap UI_ServerUserTerms.Btn_Agree", "wait 3",
-        "tap UI_ServerSelectMode_Login.Btn_OnlineMode", "wait 8",
-    }.Concat(then).ToArray();
+    public static string[] Online(params string[] then) =>
+        StartTests.TitleAndTerms.Concat(new[] { "tap UI_ServerSelectMode_Login.Btn_OnlineMode", "wait 8" }).Concat(then).ToArray();
 
     /// <summary>The first trip of a new player: the welcome mail's portal keys, then one portal stage and home.</summary>
     public static readonly string[] FirstTrip =
