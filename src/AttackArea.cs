@@ -65,9 +65,7 @@ public class AttackArea : OPObject
         if (SetFace)
         {
             Vector3 faceScale = obj.transform.localScale;
-            // Because of operator precedence this sets x to ±1 according to the sign of Face.x,
-            // dropping any existing scale magnitude.
-            faceScale.x = Mathf.Abs(faceScale.x) * Face.x > 0 ? 1 : -1;
+            faceScale.x = Mathf.Abs(faceScale.x) * (Face.x > 0 ? 1 : -1);
             obj.transform.localScale = faceScale;
         }
     }
@@ -114,11 +112,10 @@ public class AttackArea : OPObject
                 // Only the first unit struck gets the big impact effect.
                 isImpactHit = false;
                 // Knockback is scaled by 1 minus resistance; for example resistance 0.25 leaves
-                // 75%. The scaled vector is assigned back to AddForce, so later targets in the
-                // same frame are reduced again.
-                AddForce = AddForce.normalized * (1 - ai.Values.ResistantKonkBack) * AddForce.magnitude;
+                // 75%.
+                Vector3 force = AddForce.normalized * (1 - ai.Values.ResistantKonkBack) * AddForce.magnitude;
                 OnUnitGetHit.Main(hit);
-                ai.pj.AddForce(AddForce, AddForce.magnitude, AddForce.magnitude, 1f);
+                ai.pj.AddForce(force, force.magnitude, force.magnitude, 1f);
             }
         }
     }

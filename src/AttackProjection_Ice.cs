@@ -17,8 +17,7 @@ public class AttackProjection_Ice : AttackProjection
 		AttackProjection_Ice component = attackProjection.GetComponent<AttackProjection_Ice>();
 		component.isImpactHit = this.isImpactHit;
         component.SpecialEfficacy = isSpecialEfficacy;
-        // This copies the prefab's own TriggerFactor, not the triggerFactor argument.
-        component.TriggerFactor = TriggerFactor;
+        component.TriggerFactor = triggerFactor;
 		component.LifeTime = 0f;
 		component.StartCoroutine(component.CreateIce(start, end, AddForce, AttachState));
 		return component;

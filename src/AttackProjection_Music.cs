@@ -13,8 +13,7 @@ public class AttackProjection_Music : AttackProjection
 		AttackProjection attackProjection = base.CreateAI(who, start, end, dmg, KonkBack, addForce, AttachState, AttachStateRate, isSpecialEfficacy, triggerFactor);
 		AttackProjection_Music music = attackProjection.GetComponent<AttackProjection_Music>();
         music.SpecialEfficacy = isSpecialEfficacy;
-        // This copies the prefab's own TriggerFactor, not the triggerFactor argument.
-        music.TriggerFactor = TriggerFactor;
+        music.TriggerFactor = triggerFactor;
 		music.isImpactHit = this.isImpactHit;
 		music.Move_Pj(end, this.Jump, this.time, true);
 		music.StartCoroutine(music.CheckHit(this.time, end, addForce, AttachState));

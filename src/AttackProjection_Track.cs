@@ -21,7 +21,7 @@ public class AttackProjection_Track : AttackProjection
 		AttackProjection attackProjection = base.CreateAI(who, start, end, dmg, KonkBack, AddForce, AttachState, AttachStateRate, isSpecialEfficacy, triggerFactor);
 		AttackProjection_Track move = attackProjection.GetComponent<AttackProjection_Track>();
         move.SpecialEfficacy = isSpecialEfficacy;
-        move.TriggerFactor = TriggerFactor;
+        move.TriggerFactor = triggerFactor;
 		move.isImpactHit = this.isImpactHit;
 		move.LifeTime = 0f;
 		move.target = null;

@@ -138,9 +138,8 @@ public class ExplosionBase : OPObject
                     }
 
                 }
-                // OneTarget stops after the first unit in range, including one skipped because it
-                // is an ally.
-                if (OneTarget)
+                // OneTarget stops after the first unit hit.
+                if (OneTarget && (who == null || ai.Group != who.Group))
                 {
                     break;
                 }

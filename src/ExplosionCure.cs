@@ -80,9 +80,8 @@ public class ExplosionCure : ExplosionBase
 
                     OnUnitCure.Main(h);
                 }
-                // OneTarget stops at the first unit in range, even when it was an enemy and got
-                // nothing.
-                if(OneTarget)
+                // OneTarget stops after the first unit healed.
+                if(OneTarget && (who == null || ai.Group == who.Group))
                 {
                     break;
                 }

@@ -146,8 +146,6 @@ public class GameAIState : MonoBehaviour
     }
     public bool SensorSearch(GameAI ai)
     {
-        // Only the first sensor's result is kept and checked, so later sensors' detections do not
-        // affect the outcome.
         Sensor = null;
         if (Sensors == null)
             return false;
@@ -159,7 +157,7 @@ public class GameAIState : MonoBehaviour
             {
                 Sensor = t;
             }
-            if (Sensor.isFindTarget == false)
+            if (t.isFindTarget == false)
                 return false;
         }
         return true;

@@ -76,7 +76,7 @@ public class GameMaster : UI_View {
         // Troop class IDs 2 through 13 inclusive are handed out.
         for (int i = 2; i <= 13; i++)
         {
-            bool find = true;
+            bool find = false;
             foreach (ArmyInstance instance in ArmySystem.InstanceLs)
             {
                 if (instance.Base.UnitClassID == i)
@@ -85,7 +85,7 @@ public class GameMaster : UI_View {
                     break;
                 }
             }
-            if (find == true)
+            if (find == false)
             {
                 ArmySystem.CreateNewTroop(i);
             }

@@ -18,9 +18,9 @@ public class GameUnitState_AttachState : GameUnitState {
 
 	public override void OnThisHitSomeone (TargetableObject who,HitInfo hit){
 		if(AttachType != AttType.ThisHitSomeone_Target)return;
-		// The chance is AttachRate multiplied by the resistance of this state's own unit and by
+		// The chance is AttachRate multiplied by the resistance of the unit hit and by
 		// the hit's TriggerFactor, e.g. 0.1 * 0.5 * 1 gives 0.05.
-		float rate = TargetResistance(Value.Unit) * hit.TriggerFactor;
+		float rate = TargetResistance(who) * hit.TriggerFactor;
 		// After a success, further attempts are blocked until CDcount has counted back down to 0.
 		if(CDcount == 0 && UnityEngine.Random.Range(0f,1f) <= rate){
 			if(attachInValueGameObject)

@@ -101,8 +101,7 @@ public class MainData : MonoBehaviour {
     }
 
 	/// <summary>
-	/// "NULL" adds nothing. The first entry already present returns at once, so the entries after
-	/// it are skipped and MissionSystem.SystemUpdate is not called.
+	/// "NULL" adds nothing. An entry already present is skipped; each new one is granted.
 	/// </summary>
 	public static void AddCompetence(string competence)
 	{
@@ -111,13 +110,11 @@ public class MainData : MonoBehaviour {
 			string[] comps = competence.Split(',');
 			foreach (string comp in comps) {
 				if(CheckCompetence(comp))
-					return;
+					continue;
 				if(Competence.Length > 0)
 					Competence += ",";
 				Competence += comp;
-				// This passes the whole input string, not the single entry being added, once for
-				// each new entry.
-				ItemSystem.OnGetCompetence(competence);
+				ItemSystem.OnGetCompetence(comp);
 			}
 		}
 		MissionSystem.SystemUpdate();

@@ -13,9 +13,8 @@ public class SceneLayer : MonoBehaviour
         foreach (Transform t in transform)
         {
             Vector3 localPos = t.localPosition;
-            // Rounding a value in the range 0 to -0.01 always gives 0, so every child ends up at z
-            // 0.
-            localPos.z = Mathf.Round((UnityEngine.Random.Range(0f, -100f) / 10000f));
+            // z falls on steps of 0.0001 between 0 and -0.01.
+            localPos.z = Mathf.Round(UnityEngine.Random.Range(0f, -100f)) / 10000f;
             t.localPosition = localPos;
         }
     }

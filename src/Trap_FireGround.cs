@@ -53,8 +53,7 @@ public class Trap_FireGround : Trap
                 Transform trs = FireEjectors[i];
                 CreateExplosion.CreateAI(null, trs.position, this.Dmg, 0.8f, Vector3.zero);
 
-                // The gap between fire points reuses StartDealy; EjectorDealy is never read.
-                for (float j = 0; j < StartDealy; j += Time.deltaTime)
+                for (float j = 0; j < EjectorDealy; j += Time.deltaTime)
                 {
                     yield return 0;
                 }
@@ -67,7 +66,7 @@ public class Trap_FireGround : Trap
                 Transform trs = FireEjectors[i];
                 CreateExplosion.CreateAI(null, trs.position, this.Dmg, 0.8f, Vector3.zero);
 
-                for (float j = 0; j < StartDealy; j += Time.deltaTime)
+                for (float j = 0; j < EjectorDealy; j += Time.deltaTime)
                 {
                     yield return 0;
                 }

@@ -82,9 +82,8 @@ public class UI_BattleEnd : UI_View {
 		}
 		for (float f = 0; f < 0.5f; f += Time.deltaTime) {
 			if (isSkip)break;
-			// Counts up over half a second; f/1 is the fraction of one second, so it stops near
-			// half the total, then the exact value is written below.
-			float time = StatisticsBattle.PlayTime * (f / 1);
+			// Counts up over half a second, then the exact value is written below.
+			float time = StatisticsBattle.PlayTime * (f / 0.5f);
 			float Sec = Mathf.Round (time % 60);
 			// Seconds are rounded before the minutes are taken off; 125.4 gives 2m5s.
 			int Minute = (int)((time - Sec) / 60);
@@ -111,7 +110,7 @@ public class UI_BattleEnd : UI_View {
 		}
 		for (float f = 0; f < 0.5f; f += Time.deltaTime) {
 			if (isSkip)break;
-			float coin = Mathf.Round(StatisticsBattle.MoneyCount * (f / 1));
+			float coin = Mathf.Round(StatisticsBattle.MoneyCount * (f / 0.5f));
 			GameCoinDisplay.text = GameCoinDisplayText + " : " + coin;
 			yield return 0;
 		}

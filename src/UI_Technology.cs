@@ -36,11 +36,9 @@ public class UI_Technology : UI_View_SupportGameGuide {
     protected override void OnEnable()
     {
         base.OnEnable();
+        isDrawingList = false;
         DrawArmy();
         DrawCrystalCount();
-        // Reset after DrawArmy starts because the coroutine has yielded before its work; this lets
-        // later tab presses start another draw during the first one.
-        isDrawingList = false;
         main = this;
     }
 

@@ -56,11 +56,10 @@ public class UI_TrophyList : UI_View
     {
         GameCoinDisplay.text = GameCoinDisplayText;
         float t = 0;
-        // The loop ends at t = 0.5 while the ratio is t / 1, so the count reaches only about half
-        // the total; the line after the loop sets the full figure.
+        // Counts up over half a second; the line after the loop sets the exact figure.
         while (t < 0.5f)
         {
-            float coin = Mathf.Round(StatisticsBattle.MoneyCount * (t / 1));
+            float coin = Mathf.Round(StatisticsBattle.MoneyCount * (t / 0.5f));
             GameCoinDisplay.text = GameCoinDisplayText + " : " + coin;
             yield return 0;
             t += Time.deltaTime;

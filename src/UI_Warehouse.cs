@@ -48,12 +48,11 @@ public class UI_Warehouse : UI_View_SupportGameGuide
         // Reset to -1 so the weapon tab is redrawn even if it was the last tab shown before the
         // screen closed.
         currentView = -1;
+        // Clears a flag left over from a draw cut short when the screen was disabled.
+        isDrawing = false;
         StartCoroutine(DrawWeapon());
         SetCameraEnable(true);
         SetDelFunction(false);
-        // Cleared after the draw coroutine starts; the coroutine sets it true on its first step,
-        // so this only undoes a flag left over from a draw cut short when the screen was disabled.
-        isDrawing = false;
     }
 
     void SetBackEnable(bool active)
