@@ -9,8 +9,8 @@ public class TechnologyTests
     public void Research_SpendsCrystalsOrGems_RaisesTheLevelAndTheBarrackCapacity_AndTheSaveKeepsIt()
     {
         using var run = new GameRun();
-        // The server's operator: new accounts start with 8 gems; the vault's research event costs 5.
-        File.WriteAllText(run.StateFile, "{\"startGems\": 8, \"events\": {\"Tec_701\": -5}}");
+        // The server's operator: new accounts start with 8 gems; the vault's research event costs 5, then 10.
+        File.WriteAllText(run.StateFile, "{\"startGems\": 8, \"events\": {\"Tec_701\": [-5, -10]}}");
         run.StartServer();
         string first = run.Play(2, "device", StartTests.NewPlayer.Concat(new[]
         {
@@ -58,5 +58,18 @@ public class TechnologyTests
         Assert.Contains("[Txt] You do not have enough gems.", again);
         Assert.Contains("[TecName] Storage Vault\n[Level] Lv.1", again);
         Assert.Contains("[Txt_Gem] 3", again);
+
+        // Given 12 gems, the second level takes its own price.
+        run.StopServer();
+        Operator.Edit(run, (state, account) => account["gems"] = 12);
+        run.StartServer();
+        string second = run.Play(2, "device", Operator.Online(
+            "tap ViewerStreet.BtnTechnology", "wait 3", "tap UI_Technology.DrawSpecial", "wait 2", "tap UI_TechnologyItem[1].TecDown", "wait 1",
+            "tap UI_TechnologyUpgrade.UpgradeTec", "wait 1", "tap UI_TechnologyUpgrade.Btn_BuyTec", "wait 4", "tap UI_TechnologyLevelUp.Close", "wait 1",
+            "tap UI_TechnologyUpgrade.CloseWindow", "wait 2", "tap UI_Technology.BackPev", "wait 2"));
+        Assert.Contains("[GemCostInfo] Pay 10 gems to finish this research now?", second);
+        Assert.Contains("[TecName] Storage Vault\n[Level] Lv.2", second);
+        Assert.Contains("[Txt_Gem] 2", second);
+        Assert.Equal(2, Operator.Account(run)["gems"].GetValue<int>());
     }
 }

@@ -23,15 +23,5 @@ namespace Prime31
 		{
 			if (e != null) e();
 		}
-
-		// For tests only: reports a finished purchase the way the store does
-		// (awaiting verification, then succeeded). Nothing in the game calls it.
-		public static void TestReportPurchase(GooglePurchase purchase)
-		{
-			var awaiting = purchaseCompleteAwaitingVerificationEvent;
-			if (awaiting != null) awaiting(purchase.originalJson, purchase.signature);
-			var succeeded = purchaseSucceededEvent;
-			if (succeeded != null) succeeded(purchase);
-		}
 	}
 }

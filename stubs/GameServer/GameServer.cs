@@ -46,11 +46,13 @@ public class Account
     public string Hero { get; set; }
     public string TransferCode { get; set; }
     public string Tcv { get; set; } = "0";
-    /// <summary>Newest first, because the client's AddCompetence stops at the first one it has.</summary>
+    /// <summary>The stage unlock packages, in the order bought.</summary>
     public List<string> Stages { get; set; } = new();
     public List<Letter> MailQueue { get; set; } = new();
     public List<Letter> GiftQueue { get; set; } = new();
     public List<string> Reports { get; set; } = new();
+    /// <summary>EID -> how many times this account has used it (OZ5o).</summary>
+    public Dictionary<string, int> EventUses { get; set; } = new();
 }
 
 public class ServerState
@@ -66,8 +68,9 @@ public class ServerState
         new StoreGood { Type = "H", Id = "Item_Money", Price = 30, Title = "Money", Gift = "H_1000" },
         new StoreGood { Type = "H", Id = "Item_Badge", Price = 50, Title = "Badge", Gift = "I_10" },
     };
-    /// <summary>EID -> gem change for OZ5o (positive rewards, negative costs).</summary>
-    public Dictionary<string, int> Events { get; set; } = new();
+    /// <summary>EID -> the gem change of each use in turn for OZ5o (positive rewards, negative
+    /// costs): an account's n-th use takes the n-th, and the last one stays for later uses.</summary>
+    public Dictionary<string, List<int>> Events { get; set; } = new();
     public List<Account> Accounts { get; set; } = new();
 }
 
@@ -120,7 +123,7 @@ public static class GameServer
         S.Accounts ??= new();
         foreach (var a in S.Accounts)
         {
-            a.Stages ??= new(); a.MailQueue ??= new(); a.GiftQueue ??= new(); a.Reports ??= new();
+            a.Stages ??= new(); a.MailQueue ??= new(); a.GiftQueue ??= new(); a.Reports ??= new(); a.EventUses ??= new();
             foreach (var l in a.MailQueue.Concat(a.GiftQueue)) if (string.IsNullOrEmpty(l.Id)) l.Id = NewId();
         }
         Save();
@@ -312,7 +315,7 @@ public static class GameServer
                 if (a == null) return ("112", null);
                 if (!Plain(V("Stage")) || V("Stage").Contains(',')) return ("113", null);
                 if (a.Stages.Contains(V("Stage"))) return ("114", null);
-                a.Stages.Insert(0, V("Stage"));
+                a.Stages.Add(V("Stage"));
                 return ("111", null);
             case "GI3g": return a == null ? ("122", null) : ("121", a.Stages.Count == 0 ? "NULL" : string.Join(",", a.Stages));
             case "MI7m":
@@ -335,11 +338,16 @@ public static class GameServer
                 return ("201", null);
             }
             case "OZ5o":
+            {
                 if (a == null) return ("262", null);
-                if (!S.Events.TryGetValue(V("EID"), out int d)) return ("263", null);
+                if (!S.Events.TryGetValue(V("EID"), out var changes) || changes.Count == 0) return ("263", null);
+                a.EventUses.TryGetValue(V("EID"), out int used);
+                int d = changes[Math.Min(used, changes.Count - 1)];
                 if (a.Gems + d < 0) return ("266", null);
                 a.Gems += d;
+                a.EventUses[V("EID")] = used + 1;
                 return ("261", d.ToString());
+            }
             // Purchases cannot be verified without the store's key: refused, and the SKU is handed
             // back so the client consumes it.
             case "BO8b": return Sku(V("PD")) == "" ? ("152", null) : ("153", Sku(V("PD")));
