@@ -39,5 +39,19 @@ public class AchievementTests
         Assert.DoesNotContain("Claim reward", again);
         Assert.DoesNotContain("[Name] Settling In", again);
         Assert.Contains("[Txt_Badge] 10", again);
+
+        // After the first trip "First Steps" is claimed; paying "First Trip" leaves it claimed.
+        string[] adventure = { "tap UI_Achievement.DisplayAndSetBack ViewerStreet", "wait 2", "tap UI_Achievement.DrawAdventure", "wait 2" };
+        string trip = run.Play(2, "device", Operator.Online(Operator.FirstTrip.Concat(adventure).Concat(new[]
+        {
+            "tap UI_Achievement_Sub[1].GetReward", "wait 1", "tap UI_MissionGetReward.Btn_Close", "wait 1", "tap UI_Achievement.BackPev", "wait 1",
+            "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2", "tap UI_GameGuide.Btn_Close", "wait 1", "tap UI_MissionListButton[2].BtnDown", "wait 1",
+            "tap UI_Mission.CompleteMission", "wait 2", "tap UI_MissionGetReward.Btn_Close", "wait 35", "tap UI_Mission.BackPev", "wait 1", "? paid",
+        }).Concat(adventure).ToArray()));
+        Assert.Contains("[RewardInfo] Coins x 500", trip);
+        string paid = Operator.After(trip, "? paid");
+        Assert.Contains("[AchievementName] First Steps", paid);
+        Assert.Contains("[Done] Reward claimed", paid);
+        Assert.DoesNotContain("(0/1)", paid);
     }
 }

@@ -12,7 +12,7 @@ public class GameMasterTests
         string screen = run.Play(2, "device", StartTests.NewPlayer.Concat(new[] {
             "tap GameMaster.DisplayAndSetBack ViewerStreet", "tap GameMaster.OnItemIdChange 0",
             "tap GameMaster.OnItemCountChange 25", "tap GameMaster.AddItem", "tap GameMaster.OnItemCountChange 7", "tap GameMaster.AddItem",
-            "tap GameMaster.UnlockAllStage", "tap GameMaster.GetAllArmy", "tap GameMaster.BackPev",
+            "tap GameMaster.UnlockAllStage", "tap GameMaster.GetAllArmy", "tap GameMaster.GetAllArmy", "tap GameMaster.BackPev",
             "tap ViewerStreet.BtnBarrack", "wait 1", "tap UI_Barrack.Select Front", "wait 2", "tap UI_BarrackUnit.BackPev", "tap UI_Barrack.BackPev",
             "tap ViewerStreet.BtnTeleport", "wait 1", "tap UI_StageSelect.PevStage", "tap UI_StageSelect.BackPev",
             "tap GameMaster.DisplayAndSetBack ViewerStreet", "tap GameMaster.DelData", "wait 2", "tap GameMaster.DisplayAndSetBack ViewerStreet" }).ToArray());
@@ -20,6 +20,7 @@ public class GameMasterTests
         string panel = screen.Substring(screen.IndexOf("[ItemCount]"));
         // The count is set, not added to: 25, then 7.
         Assert.Equal(new[] { "0", "25", "7" }, Lines(panel, "[ItemCount] ").Take(3));
+        // Pressed twice, the troops come once: one of each of the twelve classes.
         Assert.Contains("[Capacity] 12/", panel);
         Assert.Contains("[StageName] Sealed Ruins", panel);
         // A new save: the intro story plays again and the item is back to none.

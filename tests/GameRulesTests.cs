@@ -57,6 +57,18 @@ public class GameRulesTests
     }
 
     [Fact]
+    public void MainData_AddCompetenceSkipsAHeldEntryAndGrantsEachNewOnesItem()
+    {
+        Live<ItemSystem>().LoadAntetype();
+        MainData.SetCompetence("Old");
+        int passes = ItemSystem.ItemCount(4401);
+        MainData.AddCompetence("Old,HeroG_Package00");
+        Assert.Equal("Old,HeroG_Package00", MainData.Competence);
+        Assert.True(MainData.CheckCompetence(HeroG_UnlockPackage.HeroG_Package00));
+        Assert.Equal(passes + 1, ItemSystem.ItemCount(4401));
+    }
+
+    [Fact]
     public void Language_ReadsTheShippedTextsAndTheirFields()
     {
         var mono = Live<MainData>();

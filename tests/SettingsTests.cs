@@ -28,7 +28,8 @@ public class SettingsTests
         Assert.Equal(2, Regex.Matches(first, @"\[Title\] Settings").Count);
         Assert.Equal(("1", "1"), Setting(run));
         // The server holds the exit's save; quitting (OnDisable) saved once more on the device.
-        int uploaded = ServerVersion(run), saved = LocalVersion(run);
+        // The device's save first: reading it sets up the game's decoder, which the server's save needs too.
+        int saved = LocalVersion(run), uploaded = ServerVersion(run);
         Assert.Equal(saved - 1, uploaded);
 
         // Offline next start: the kept switch turns off from on; the exit saves on the device and uploads nothing.

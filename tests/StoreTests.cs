@@ -51,4 +51,20 @@ public class StoreTests
         Assert.Contains("[MailName] Thank you for shopping", gem);
         Assert.Equal(70, Operator.Account(run)["gems"].GetValue<int>());
     }
+
+    [Fact]
+    public void PassGift_GrantsTheUnlockItemAndOpensTheMissionThePassGates()
+    {
+        using var run = new GameRun();
+        run.StartServer();
+        run.Play(2, "device", StartTests.NewPlayer);
+        Operator.Edit(run, (state, account) => account["giftQueue"] = new JsonArray(Operator.Letter("Operator", "Full game pass", "Thank you.", "K_HeroG-Package00")));
+        string screen = run.Play(2, "device", Operator.Online("tap UI_GiftBox.DisplayAndSetBack ViewerStreet", "wait 3", "tap UI_GiftBoxListBtn[1].BtnDown", "wait 1",
+            "tap UI_GiftBox.Btn_GetReward", "wait 2", "tap UI_MissionGetReward.Btn_Close", "wait 1", "tap UI_GiftBox.BackPev", "wait 2",
+            "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2", "tap UI_GameGuide.Btn_Close", "wait 1", "show"));
+        Assert.Contains("[RewardInfo] Game pass", screen);
+        Assert.Contains("[MissionName] The Sealed Gate", screen);
+        Assert.Contains("<Item><ID>4401</ID><Count>1</Count>", run.LocalSave("device"));
+        Assert.Equal("HeroG_Package00", Operator.Account(run)["stages"][0].GetValue<string>());
+    }
 }
