@@ -197,6 +197,7 @@ public static class HostProgram
 
     // "x y": a finger down and up at that screen point (pixels from the bottom left), one frame each;
     // "x y down|move|up": that step only, the finger then resting there until "up" (a drag).
+    // As on a phone, the touch is also mouse button 0 at that point.
     static void Touch(string arg)
     {
         var w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -205,6 +206,8 @@ public static class HostProgram
         foreach (var phase in phases)
         {
             HostInput.touches = new[] { new Touch { position = at, phase = phase } };
+            HostInput.mousePosition = at;
+            HostInput.SetMouseButton(0, phase != TouchPhase.Ended);
             Step();
         }
         HostInput.touches = phases[^1] == TouchPhase.Ended ? null : new[] { new Touch { position = at, phase = TouchPhase.Stationary } };

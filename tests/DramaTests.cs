@@ -43,7 +43,7 @@ public class DramaTests
             "key Escape", "wait 1", "tap Game.ExitGame", "wait 5",
             "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 2", "tap UI_GameGuide.Btn_Close", "wait 1",
             "tap UI_MissionListButton[2].BtnDown", "wait 1", "tap UI_Mission.CompleteMission", "wait 2", "tap UI_MissionGetReward.Btn_Close",
-            "wait 3", "key Escape", "wait 1", "key Escape", "wait 2", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 1",
+            "wait 3", "touch 20 700", "wait 1", "touch 20 700", "wait 2", "tap UI_Mission.DisplayAndSetBack ViewerStreet", "wait 1",
         }).ToArray());
         Assert.True(InOrder(screen, "[MissionInfo] Use the portal", "[RewardInfo] Coins x 500",
             "[MyText] A note on the board: lights were seen beyond the portal last night.", "[MyText] I had better go and see what they are.",

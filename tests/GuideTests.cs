@@ -37,7 +37,7 @@ public class GuideTests
         run.StartServer();
         string screen = run.Play(2, "device", StartTests.NewPlayer.Concat(new[]
         {
-            "tap UI_TroopBook.DisplayAndSetBack ViewerStreet", "wait 1", "key Escape", "wait 1", "key Escape", "wait 1", "show",
+            "tap UI_TroopBook.DisplayAndSetBack ViewerStreet", "wait 1", "touch 20 700", "wait 1", "touch 20 700", "wait 1", "show",
             "tap UI_TroopBook.BackPev", "tap UI_TroopBook.DisplayAndSetBack ViewerStreet", "wait 1", "tap UI_TroopBook.BackPev",
             "tap ViewerStreet.BtnSystemSetting", "tap UI_SystemSetting.BtnOpenExitCheck", "tap UI_SystemSetting.BtnExitGame", "wait 3",
         }).ToArray());
