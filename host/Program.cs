@@ -116,10 +116,10 @@ public static class HostProgram
         Player.Step(Frame);
     }
 
-    /// <summary>Prints the active Texts: all of them, or those that changed since the last print.</summary>
+    /// <summary>Prints the active Texts (not those whose component is off): all of them, or those that changed since the last print.</summary>
     public static void Show(bool all)
     {
-        var live = Object.FindObjectsOfType<Text>().Where(x => x.text.Trim() != "").ToList();
+        var live = Object.FindObjectsOfType<Text>().Where(x => x.enabled && x.text.Trim() != "").ToList();
         foreach (var gone in s_Shown.Keys.Where(k => !live.Contains(k)).ToList()) s_Shown.Remove(gone);
         foreach (var text in live)
         {
@@ -171,14 +171,14 @@ public static class HostProgram
 
     // "Type.button Method [arg]": a tap on the Button held in that field (or on the button of the
     // GameObject held there), whose stored listener calls Method on the same component, or
-    // "Other.Method [arg]" on another; a button that is off or not interactable does not respond.
+    // "Other.Method [arg]" on another; a button that is off (or its component), or not interactable, does not respond.
     static void Press(string arg)
     {
         var words = arg.Split(new[] { ' ' }, 2);
         var target = Find(words[0], out var name);
         var held = target.GetType().GetField(name, AnyField)?.GetValue(target);
         var button = (held as GameObject)?.GetComponent<Button>() ?? held as Button ?? throw new ArgumentException("no button " + words[0]);
-        if (!button.gameObject.activeInHierarchy || !button.interactable) { Out.WriteLine("(" + name + " does not respond)"); return; }
+        if (!button.isActiveAndEnabled || !button.interactable) { Out.WriteLine("(" + name + " does not respond)"); return; }
         var call = words[1].Split(' ')[0];
         Tap(call.Contains('.') ? words[1] : target.GetType().Name + "#" + target.gameObject.name + "." + words[1]);
     }

@@ -48,5 +48,6 @@ public class StartTests
         string again = run.Play(2, "device", Offline.Append("show").ToArray());
         Assert.DoesNotContain("Account created", again);
         Assert.Contains("[Txt_Coin]", again);
+        Assert.DoesNotContain("[Txt_Gem]", again);
     }
 }
