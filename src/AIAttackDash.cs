@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class AIAttackDash : AIAttack {
 	public ProjectionCollision AICollision;
@@ -21,11 +22,15 @@ public class AIAttackDash : AIAttack {
 	/// Gives the dash hitbox the current targets and damage for the length of the dash.
 	/// </summary>
 	void SetCollision (float delayTime) {
-		AICollision.SetTargets(Targets_Trs);
-		AICollision.SetDamage(damage);
+		StartCoroutine(AssignTargetsAndDamage());
 		AICollision.SetTransform(transform);
 		Invoke("ReductionCollision",delayTime);
 	}
 	void ReductionCollision () {
+	}
+	private IEnumerator AssignTargetsAndDamage () {
+		yield return new WaitForEndOfFrame();
+		AICollision.SetTargets(Targets_Trs);
+		AICollision.SetDamage(damage);
 	}
 }

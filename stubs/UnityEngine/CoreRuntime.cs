@@ -24,6 +24,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
+    // Resumes in the next frame, as any other value does here: there is no rendering to wait for.
+    public sealed class WaitForEndOfFrame { }
+
     public class AsyncOperation
     {
         internal bool m_Done;
