@@ -10,7 +10,7 @@ public class AIMoveJump : AIMove {
 		// the target's distance.
 		projection.Move(transform.position+projection.FaceForward*MoveSpeed*time*JumpTimeScale,JumpHeight,time*JumpTimeScale);
 		GetComponent<Animator>().SetBool("Walk",true);
-		GetComponent<Animator>().speed = 1/time*JumpTimeScale;
+		GetComponent<Animator>().speed = 1/(time*JumpTimeScale);
 		// Walk turns off when the hop ends, unless the object has been deactivated by then.
 		Invoke("EndWalk",time*JumpTimeScale);
 	}
