@@ -258,7 +258,7 @@ public class ArmyInstance
     {
         get
         {
-            return Base.GetHps() * 1f + CompleteValue.P_ATKSPD;
+            return Base.GetHps() * (1f + CompleteValue.P_ATKSPD);
         }
     }
     public Damage ValueDamage
