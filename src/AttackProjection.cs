@@ -221,6 +221,7 @@ public class AttackProjection : Projection
                                 if (this.OneHit)
                                 {
                                     this.Kill();
+                                    break;
                                 }
                             }
                         }
