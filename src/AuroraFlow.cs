@@ -21,9 +21,9 @@ public class AuroraFlow : MonoBehaviour {
 
         if (Left.transform.localPosition.x < -Width)
             Left.transform.localPosition += Vector3.right * Width * 2f;
-        // Right's threshold is one Width further left than Left's, matching its starting offset of
-        // one Width.
-        if (Right.transform.localPosition.x < -Width * 2)
+        // Right uses the same threshold as Left; its starting offset of one Width keeps the two
+        // pieces one Width apart.
+        if (Right.transform.localPosition.x < -Width)
             Right.transform.localPosition += Vector3.right * Width * 2f;
     }
 }
