@@ -9,7 +9,7 @@ public class BuildMissionLock : MonoBehaviour
 
 
 	/// <summary>
-	/// Static registry of every lock ever enabled, so UpdateAllState can refresh them after mission
+	/// Static registry of every enabled lock not yet destroyed, so UpdateAllState can refresh them after mission
 	/// progress.
 	/// </summary>
 	static List<BuildMissionLock> ls = new List<BuildMissionLock>();
@@ -21,6 +21,11 @@ public class BuildMissionLock : MonoBehaviour
 			ls.Add(this);
 		}
 		UpdateState();
+	}
+
+	void OnDestroy ()
+	{
+		ls.Remove(this);
 	}
 
 	public static void UpdateAllState()
