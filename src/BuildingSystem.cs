@@ -271,7 +271,8 @@ public class BuildingSystem : MonoBehaviour
 			string buldName = NodeXml.GetNodeVal(item,"Name");
 			// A saved name that matches no building gives null here.
 			var building = GetBuildingData(buldName);
-			building.LoadXml(item);
+			if(building != null)
+				building.LoadXml(item);
 		}
 		
 	}
