@@ -32,6 +32,10 @@ public class DevelopersAI : TouchableObject
 		{
 			act.Init(base.transform.position, GetComponent<Projection>(), GetComponent<Animator>());
 		}
+		if (actions.Length == 0)
+		{
+			yield break;
+		}
 		while (true)
 		{
 			actions = Actions;
