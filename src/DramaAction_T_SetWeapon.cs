@@ -22,7 +22,7 @@ public class DramaAction_T_SetWeapon:DramaAction_Target{
 		}
 
 		if(isSetWeaponRight){
-			actor.SetWeaponLeft( SetWeaponRight);
+			actor.SetWeaponRight( SetWeaponRight);
 		}
 
 		actor.WeaponDisplay (DisplayWeapon);
