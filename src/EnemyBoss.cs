@@ -152,6 +152,7 @@ public class EnemyBoss : MonoBehaviour
 	{
 		// Attacks are added to the dice on every enable, so a second enable adds each one again.
 		Hp = MaxHp;
+		isDead = false;
 		foreach (BossAttack attack in Attacks)
 		{
 			SkillDice.Add(attack, attack.Weight);
@@ -178,7 +179,8 @@ public class EnemyBoss : MonoBehaviour
 		Music.Stop(1f);
 		ani.CrossFade("Debut", 0.1f);
 		OnBossFind.Main(this);
-		AnimatorStateInfo info = ani.GetCurrentAnimatorStateInfo(0);
+		yield return 0;
+		AnimatorStateInfo info = ani.IsInTransition(0) ? ani.GetNextAnimatorStateInfo(0) : ani.GetCurrentAnimatorStateInfo(0);
 		float length = info.length;
 		// Speed set so the clip fills DebutTimes, e.g. a 3 s clip over 6 s plays at 0.5.
 		ani.speed = length / DebutTimes;
@@ -221,8 +223,9 @@ public class EnemyBoss : MonoBehaviour
 		float damage = hit.damage.GetDamage();
 		SendMessage("Sound_Hurt", SendMessageOptions.DontRequireReceiver);
 		Hp -= damage;
-		if (Hp <= 0f)
+		if (Hp <= 0f && !isDead)
 		{
+			isDead = true;
 			SpriteShine[] componentsInChildren = GetComponentsInChildren<SpriteShine>();
 			foreach (SpriteShine spriteShine in componentsInChildren)
 			{
@@ -368,7 +371,8 @@ public class EnemyBoss : MonoBehaviour
 			}
 		}
 		ani.CrossFade(attack.StateName, 0.1f);
-		AnimatorStateInfo info = ani.GetCurrentAnimatorStateInfo(0);
+		yield return 0;
+		AnimatorStateInfo info = ani.IsInTransition(0) ? ani.GetNextAnimatorStateInfo(0) : ani.GetCurrentAnimatorStateInfo(0);
 		float length = info.length;
 		// As in the debut, the clip's length is scaled to fill attack.time.
 		ani.speed = length / attack.time;

@@ -17,6 +17,9 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = 1f };
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = 1f };
+        // A crossfade takes effect at once here, so no layer is ever between two states.
+        public bool IsInTransition(int layerIndex) => false;
         public void Stop() { }
         public void StopPlayback() { }
         public void SetBool(string name, bool value) => m_Params[name] = value;
