@@ -15,14 +15,19 @@ public class EventConsole : MonoBehaviour
     }
     public List<EventInfo> Events = new List<EventInfo>();
     /// <summary>
-    /// Static and only added to, so entries from every EventConsole awakened stay registered across
-    /// scene loads, and a reloaded scene adds its entries again.
+    /// Static, so entries from every EventConsole awakened stay registered until that console is
+    /// destroyed.
     /// </summary>
     static List<EventInfo> _Events = new List<EventInfo>();
 
     void Awake()
     {
         foreach (var eve in Events) { _Events.Add(eve); }
+    }
+
+    void OnDestroy()
+    {
+        foreach (var eve in Events) { _Events.Remove(eve); }
     }
 
     /// <summary>
