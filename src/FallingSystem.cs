@@ -211,6 +211,20 @@ public class FallingSystem : MonoBehaviour
     }
     public static void Cancel()
     {
+        main.StopAllCoroutines();
+        if (GroupRespond != null)
+        {
+            // The round ends without its end event, so what OnFallingStart turned off comes back
+            // here, and the lane and result cards that CheckGroupEnd would have hidden go too.
+            ManaSystem.SetActive(true);
+            SkillSystem.SetViewable(true);
+            GameInfo.SetViewable(true);
+            ViewTouch.isTouchable = true;
+            Game.main.SkillPower.gameObject.SetActive(false);
+            main.UIRoot.SetActive(false);
+            main.HideAllCard();
+        }
+        GroupRespond = null;
         main.Clear();
         BulletTime.Cancel("Falling");
         StageLighting.CancleDark("Falling");
