@@ -7,6 +7,17 @@ public class Food : TouchableObject
 
 	bool isGetable;
 
+	bool launched;
+
+	public override void OnEnable()
+	{
+		base.OnEnable();
+		if (launched)
+		{
+			Start();
+		}
+	}
+
 	public float Percentage = 0.2f;
 
 	/// <summary>
@@ -15,6 +26,9 @@ public class Food : TouchableObject
 	/// </summary>
 	void Start()
 	{
+		launched = true;
+		isGetable = false;
+		CancelInvoke("OpenGetable");
 		float force = Random.Range(4f, 6f);
 		Projection r = GetComponent<Projection>();
 		r.AddForce(new Vector3(Random.Range(-2f, 2f), 1, 0), force, force);
