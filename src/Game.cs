@@ -353,7 +353,10 @@ public class Game : MonoBehaviour
     {
         Group = Group.NextGroup;
 
-        Music.Play(Group.Bgm, 0.2f);
+        if (Group != null)
+        {
+            Music.Play(Group.Bgm, 0.2f);
+        }
 
         NextStage();
     }
@@ -381,7 +384,7 @@ public class Game : MonoBehaviour
         NextStageMenu.SetActive(false);
         isGameStart = false;
 
-        if (Group.isStageEnd)
+        if (Group != null && Group.isStageEnd)
         {
             StageClear();
         }
