@@ -16,6 +16,7 @@ public class GameAIAction_Eat : GameAIAction
     public bool isTargetSensor = true;
     public bool DoFace = true;
     GameAI EatTarget;
+    Coroutine eatTimer;
 
     /// <summary>
     /// True while a foe is held.
@@ -71,7 +72,12 @@ public class GameAIAction_Eat : GameAIAction
     void QteEvent(float val)
     {
         // Releases when the QTE value passes 0.75.
-        if(val > 0.75f)UnEat();
+        if (val > 0.75f)
+        {
+            UnEat();
+            if (eatTimer != null) StopCoroutine(eatTimer);
+            eatTimer = null;
+        }
     }
     void Eat(GameAI ai, GameAI target)
     {
@@ -84,7 +90,7 @@ public class GameAIAction_Eat : GameAIAction
         {
             // With EatTime at 0 or below there is no timed release, only the QTE or the foe's
             // death.
-            StartCoroutine(SetEatTime(EatTime));
+            eatTimer = StartCoroutine(SetEatTime(EatTime));
         }
         if (QteBtn != null) QteBtn.Display(ai.Position);
     }

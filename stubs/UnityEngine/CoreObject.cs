@@ -90,6 +90,7 @@ namespace UnityEngine
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => Runtime.StopCoroutines(this, c => c == routine);
         // Stops only coroutines that were started by name; every coroutine here is started from an
         // IEnumerator, which has no name, so this stops nothing (as in the engine).
         public void StopCoroutine(string methodName) { }
