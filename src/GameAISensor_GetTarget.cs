@@ -51,12 +51,11 @@ public class GameAISensor_GetTarget : GameAISensor
             var AIs = GameAISystem.GetOtherGroupAI(ai, SensorRange);
 			if (AIs.Count > 0)
 			{
-				// The first entry is seeded without a stealth check, so it can be returned even
-				// when stealthed.
-				float min = AIs[0].Position.x;
-				GameObject OutT = AIs[0].gameObject ;
+				// Only non-stealthed entries can be chosen.
+				float min = float.MaxValue;
+				GameObject OutT = null;
 				
-				for (int i = 1; i < AIs.Count; i++)
+				for (int i = 0; i < AIs.Count; i++)
 				{
 					if (AIs[i].Position.x < min)
 					{
@@ -67,7 +66,8 @@ public class GameAISensor_GetTarget : GameAISensor
 						min = AIs[i].Position.x;
 					}				
 				}
-				ls.Add(OutT);
+				if (OutT != null)
+					ls.Add(OutT);
 			}
         }
 		else if (Target == TargetList.OurGroup)
@@ -105,7 +105,7 @@ public class GameAISensor_GetTarget : GameAISensor
         else if (Target == TargetList.PevTarget)
         {
             if (ai.CurrentState != null && ai.CurrentState.Sensor != null)
-                ls = ai.CurrentState.Sensor.TargetList;
+                ls.AddRange(ai.CurrentState.Sensor.TargetList);
         }
 		
         else if (Target == TargetList.OtherGroupOrNone)
@@ -156,14 +156,15 @@ public class GameAISensor_GetTarget : GameAISensor
     public override GameAISensorResult GetDetection(GameAI ai)
     {
 		var ret = base.GetDetection(ai);
-		// With PevTarget this relies on CurrentState and its Sensor being set, or the next line
-		// throws.
+		// With PevTarget the previous position is copied only when CurrentState and its Sensor
+		// are set.
 		ret.TargetList = GetTargets(ai);
 		ret.isFindTarget = ret.TargetList.Count != 0;
 		
 		if (Target == TargetList.PevTarget)
 		{
-			ret.TargetPosition = ai.CurrentState.Sensor.TargetPosition;
+			if (ai.CurrentState != null && ai.CurrentState.Sensor != null)
+				ret.TargetPosition = ai.CurrentState.Sensor.TargetPosition;
 		}
 		else
 		{
