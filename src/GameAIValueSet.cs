@@ -53,11 +53,11 @@ public class GameAIValueSet_Time : GameAIValueSet
 		{
 			float S = (i.TimeMax + i.TimeMin) / 2;
 			float P = S / t ;
-			// TimeMin 0 divides by zero and gives infinite or NaN times.
-			float V = i.TimeMax / i.TimeMin;
-			float MinV = i.TimeMin / i.TimeMax;
-			// Example: total 1, share 0.5, Min 1, Max 2 gives Max 1 and Min 0.25; the result is
-			// not centred on the share.
+			// Each time is scaled by its state's current average, so the max/min ratio is kept.
+			float V = i.TimeMax / S;
+			float MinV = i.TimeMin / S;
+			// Example: total 1, share 0.5, Min 1, Max 2 gives Max 0.667 and Min 0.333; the result is
+			// centred on the share.
 			i.TimeMax = Value * P * V;
 			i.TimeMin = Value * P * MinV;
 		}
