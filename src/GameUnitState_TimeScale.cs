@@ -74,6 +74,7 @@ public class GameUnitState_TimeScale : GameUnitState
         else 
         {
                 GameAI AI = GetComponent<GameAI>();                
+                if (AI != null)
                     RmTsa(AI);
                 
             }
