@@ -110,9 +110,9 @@ public class GameUnitValue : MonoBehaviour
     {
         HpNow = HpMax           = army.ValueHP;
         AttackSpeed             = army.ValueHps * (1f + PlayerValue.AddUnitHps);
-        // Player bonuses scale up speed and damage, while Def is multiplied by (1 - AddUnitDef).
+        // Player bonuses scale up speed, damage and Def.
         UnitDamage              = army.ValueDamage * (1f + PlayerValue.AddUnitAtk);
-        Def                     = army.ValueDef * (1f - PlayerValue.AddUnitDef);
+        Def                     = army.ValueDef * (1f + PlayerValue.AddUnitDef);
         MoveSpeed               = army.ValueMov;
         HpRecovery              = army.ValueHpr;
         BattleRangeMax          = army.Base.GetRangMax();
