@@ -70,7 +70,7 @@ public class HeroG_Server : MonoBehaviour
 
     public static bool isRuningLoginProcess
     {
-        get { return _isRuningLoginProcess; }
+        get { return _isRuningLoginProcess && !Event_Login.isTimeOut; }
     }
 
     private static string Mail
@@ -731,7 +731,7 @@ public class ServerEvent
         get
         {
             // Polling isWait is what triggers the timeout check, so the Relink inside CheckTimeOut
-            // runs on each poll after expiry.
+            // runs on the first poll after expiry.
             CheckTimeOut();
             return _isWait;
         }
@@ -741,6 +741,7 @@ public class ServerEvent
     {
         // Time.unscaledTime is used so a paused game (timeScale 0) still times out; with TimeOut
         // 20, a request started at 5.0 expires after 25.0.
+        if (!_isWait) return State == "TimeOut";
         bool re = Time.unscaledTime - StartTime > HeroG_Server.TimeOut;
         if (re)
         {
