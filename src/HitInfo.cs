@@ -88,7 +88,7 @@ public class HitInfo
 		damage = zeroDmg;
 		Tags.Clear();
 
-		AttachStateRate = Percentage = KonkBack = MissRate = IgnoringDefense = 0;
+		AttachStateRate = Percentage = KonkBack = MissRate = IgnoringDefense = OutPoint = 0;
 		TriggerFactor = 1;
 
 		isHitTarget = AbsoluteKonkBackDir = Effect_BigImpact = SpecialEfficacy = isSkill = KillTarget = false;
