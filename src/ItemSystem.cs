@@ -193,17 +193,17 @@ public class ItemSystem : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any positive cost removes the quest item first, before the available total is checked. The
+	/// Any positive cost removes the quest item once the available total has been checked. The
 	/// total still includes quest copies, because ItemCount also sums QuestItem.
 	/// </summary>
 	public static bool CostItem(int id, int CostCount){
-		if (CostCount > 0){
-			RemoveQuestItem(id);
-		}
-
 		int cnt = ItemCount(id);
 		if (CostCount > cnt){
 			return false;
+		}
+
+		if (CostCount > 0){
+			RemoveQuestItem(id);
 		}
 		// All stacks of this id are dropped and the remainder is re-added, which re-packs them.
 		// For example, holding 25 and paying 7 removes every stack, then adds back 18.
@@ -268,13 +268,15 @@ public class ItemSystem : MonoBehaviour {
 	public static void LoadXml(XmlNode xml){
 		foreach (XmlNode node in NodeXml.GetNodes(xml, "Items/Item")){
 			ItemInstance item = new ItemInstance(node);
-			if (!item.Link.ImportantItems){
+			if (item.Link != null && !item.Link.ImportantItems){
 				Items.Add(item);
 			}
 		}
 		foreach (XmlNode node in NodeXml.GetNodes(xml, "QuestItems/Item")){
 			ItemInstance item = new ItemInstance(node);
-			QuestItem.Add(item);
+			if (item.Link != null){
+				QuestItem.Add(item);
+			}
 		}
 	}
 
@@ -288,7 +290,7 @@ public class ItemSystem : MonoBehaviour {
 			ls.Add(item.XmlData());
 		}
 		
-		NodeXml Items = new NodeXml("Items", ls);
+		NodeXml ItemsNode = new NodeXml("Items", ls);
 
 		List<NodeXml> qls = new List<NodeXml>();
 		foreach (ItemInstance item in QuestItem){
@@ -297,8 +299,8 @@ public class ItemSystem : MonoBehaviour {
 		
 		NodeXml Quest = new NodeXml("QuestItems", qls);
 
-		// The item list variable shadows the static Items inside this method.
-		return new NodeXml("ItemSys", Items, Quest);
+		// The item list node is named apart from the static Items field.
+		return new NodeXml("ItemSys", ItemsNode, Quest);
 	}
 
 	public static void Clear(){
