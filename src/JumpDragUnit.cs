@@ -26,15 +26,16 @@ public class JumpDragUnit : TouchableObject {
 
     public override void OnInputUp()
     {
-        if (!JumpSystem.isJumpDrag)
-            return;
-        if (!isActiveAndEnabled)
-            return;
         if (DragKernel!=this)
             return;
 
         // Ownership is freed before the strength check, so even a weak release ends the drag.
         DragKernel = null;
+
+        if (!JumpSystem.isJumpDrag)
+            return;
+        if (!isActiveAndEnabled)
+            return;
 
         Vector2 dv = GetForce(touchPosition);
         
@@ -100,7 +101,8 @@ public class JumpDragUnit : TouchableObject {
     }
     public override void OnDisable()
     {
-   
+        if (DragKernel == this)
+            DragKernel = null;
 
         base.OnDisable();
     }
