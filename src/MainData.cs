@@ -594,7 +594,7 @@ public class MainData : MonoBehaviour {
 		XmlNode _GameNode = _DataXml.SelectSingleNode("HeroG");
 		
 		// The order of these calls decides which systems see each other's loaded data. GiftBox is
-		// loaded here but not in LoadingDataSync.
+		// loaded last, here and in LoadingDataSync.
 		SaveVersion = (int)NodeXml.GetNodeVal(_GameNode, "SaveVersion");
 		Money = (int)NodeXml.GetNodeVal (_GameNode,"Money");
 		Badge = (int)NodeXml.GetNodeVal (_GameNode,"Badge");
@@ -774,6 +774,7 @@ public class MainData : MonoBehaviour {
 			MailBoxSystem.LoadXml( GameNode.SelectSingleNode("MailSys") );
 			MonsterBookSystem.LoadXML( GameNode.SelectSingleNode("MonsterBook") );
 			AchievementSystem.LoadXML( GameNode.SelectSingleNode("Achievement") );
+			GiftBoxSystem.LoadXml( GameNode.SelectSingleNode("GBox") );
 		}
 		DataState.isDone = true;
         AchievementSystem.UpdateMsgCheck();
