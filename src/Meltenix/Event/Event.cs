@@ -304,7 +304,7 @@ namespace Meltenix.Event
 				Destroy(t);
 			}
 			RemoveList = new List<TimeEventSub>();
-			foreach (TimeEventSub t in Events)
+			foreach (TimeEventSub t in new List<TimeEventSub>(Events))
 			{
 				if (t.Update(a))
 				{
