@@ -252,7 +252,7 @@ namespace Meltenix.Transcoding
                 {
                     // With isReadClass set, any other field type is read recursively into a nested
                     // Url.
-                    if (!isReadClass) { continue; }
+                    if (!isReadClass || obj == null) { continue; }
                     url[type.Name] = ReadClass(type.GetValue(In), isReadClass);
                 }
             }
@@ -305,7 +305,9 @@ namespace Meltenix.Transcoding
                 }
                 else
                 {
-                    WriteClass(item.GetValue(obj), url[item.Name]);
+                    object value = item.GetValue(obj);
+                    WriteClass(value, url[item.Name]);
+                    item.SetValue(obj, value);
                 }
             }
         }
