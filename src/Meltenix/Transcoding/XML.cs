@@ -49,12 +49,12 @@ namespace Meltenix.Transcoding
             Name = data.Name;
             Node = data;
             _Pev = p;
-            // Children and attributes are built only when the node has child nodes; a leaf leaves
-            // Next and Attributes null, so the indexer and enumerator need Next to be non-null.
+            // Children are built only when the node has child nodes; a leaf leaves
+            // Next null, so the enumerator needs Next to be non-null.
+            Attributes = CreateAttributesData(Node.Attributes);
             if (data.ChildNodes.Count > 0)
             {
                 Next = CreateNextData(data.ChildNodes);
-                Attributes = CreateAttributesData(Node.Attributes);
             }
         }
         public Xml Pev
@@ -68,7 +68,7 @@ namespace Meltenix.Transcoding
         {
             get
             {
-                if (Next.ContainsKey(index))
+                if (Next != null && Next.ContainsKey(index))
                 {
                     return Next[index];
                 }
