@@ -167,7 +167,7 @@ public class Music : MonoBehaviour
         }
         // The loop starts only if the same track is still current; a newer Play or Stop cancels
         // it.
-        if (clip.name == CurrentMusicName)
+        if (clip.name == CurrentMusicName && System.Object.ReferenceEquals(sourse, CurrentPlay))
         {
             
             CurrentPlay = CreateClip(clip.loop, true);
