@@ -25,6 +25,7 @@ public class OnUnitGetHit
         if (!Game.isGameStart) return;
 
         TargetableObject target = hit.Target;
+        if (target == null) return;
 
         GameUnitState[] States = target.States;
 
