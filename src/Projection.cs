@@ -234,7 +234,7 @@ public class Projection : OPObject
         sprite = GetComponentInChildren<SpriteRenderer>();
         // With FaceAngle the sprite stays hidden until the first movement sets its rotation, so it
         // never shows pointing the wrong way.
-        if (FaceAngle) sprite.enabled = false;
+        if (FaceAngle && sprite != null) sprite.enabled = false;
 
         if (sprite != null)
         {
@@ -390,7 +390,7 @@ public class Projection : OPObject
         {
             return;
         }
-        GetComponentInChildren<SpriteRenderer>().enabled = true;
+        if (sprite != null) sprite.enabled = true;
         Vector3 rotate = transform.eulerAngles;
         // Uses the 3D forward direction to get the pitch angle, then turns it into a 2D z rotation
         // that differs for each side.
@@ -543,27 +543,24 @@ public class DynamicTarget : DynamicBehavior
     protected override Vector3 Update(float daltaTime, Vector3 CurrentPos)
     {
         if (!TargetisStart) return Vector3.zero;
+        float lastTime = _TimeCount;
         // Clamped so the final step ends exactly on TargetTime and the equality checks below can
         // match.
         _TimeCount = Mathf.Min(_TimeCount + daltaTime, TargetTime);
         float scale = _TimeCount / TargetTime;
-        Vector3 OffsetTotal = offset * daltaTime / TargetTime;
+        Vector3 OffsetTotal = offset * (_TimeCount - lastTime) / TargetTime;
         // The vertical arc is sin(pi * t), rising from 0 to 1 and back to 0; only the change each
         // frame is applied.
         float jump = Mathf.Sin(scale * Mathf.PI);
         Ycount += jump - lastJump;
         OffsetTotal += TargetJump * (jump - lastJump) * Vector3.up;
         lastJump = jump;
-        // On the last step nothing is returned, so the horizontal share and the Ycount correction
-        // are dropped too.
+        // On the last step the Ycount correction is added to the horizontal share and the move
+        // ends.
         if (_TimeCount == TargetTime)
         {
             OffsetTotal += Vector3.up * Ycount;
             TargetisStart = false;
-        }
-        if (_TimeCount == TargetTime)
-        {
-            return Vector3.zero;
         }
         return OffsetTotal;
     }
