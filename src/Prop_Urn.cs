@@ -92,6 +92,7 @@ public class Prop_Urn : DmgableObj
         isNoMana = false;
         // Stops the mana cooldown so it cannot run on after the urn is hidden.
         StopAllCoroutines();
+        isCostManaCd = false;
         if (PlaySound != null)
             Sound.Play(PlaySound, transform.position, PlaySound.length, 1);
         else
