@@ -38,7 +38,16 @@ public class Server_Link : MonoBehaviour
                 byte[] bytes = new byte[1024];
                 int numBytesRead = 0;
 
-                numBytesRead = ns.Read(bytes, 0, bytes.Length);
+                try
+                {
+                    numBytesRead = ns.Read(bytes, 0, bytes.Length);
+                }
+                catch
+                {
+                    Close();
+                    Server_MainApi.MainServer.SocketMiss();
+                    return;
+                }
 
                 System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
                 string returnvalue = encoding.GetString(bytes, 0, numBytesRead);
