@@ -108,7 +108,8 @@ public class Server_MainApi : MonoBehaviour
     {
         if (InHasUse)
         {
-            if (!gameObject.GetComponent<Server_Account>())
+            Acc = gameObject.GetComponent<Server_Account>();
+            if (!Acc)
             {
                 Acc = gameObject.AddComponent<Server_Account>();
             }
@@ -175,7 +176,8 @@ public class Server_MainApi : MonoBehaviour
     {
         if (InHasUse)
         {
-            if (!gameObject.GetComponent<Server_User>())
+            User = gameObject.GetComponent<Server_User>();
+            if (!User)
             {
                 User = gameObject.AddComponent<Server_User>();
             }
@@ -364,7 +366,8 @@ public class Server_MainApi : MonoBehaviour
     {
         if (InHasUse)
         {
-            if (!gameObject.GetComponent<Server_TransfreCode>())
+            HCode = gameObject.GetComponent<Server_TransfreCode>();
+            if (!HCode)
             {
                 HCode = gameObject.AddComponent<Server_TransfreCode>();
             }
@@ -405,7 +408,8 @@ public class Server_MainApi : MonoBehaviour
     {
         if (InHasUse)
         {
-            if (!gameObject.GetComponent<Server_MainData>())
+            HData = gameObject.GetComponent<Server_MainData>();
+            if (!HData)
             {
                 HData = gameObject.AddComponent<Server_MainData>();
             }
