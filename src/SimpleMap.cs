@@ -51,16 +51,15 @@ public class SimpleMap : MonoBehaviour
 	{
 		Image img = null;
 		// The list only grows, so it reaches the highest index asked for.
-		if (index >= EnemyImgLs.Count) {
+		while (index >= EnemyImgLs.Count) {
 			GameObject o = Instantiate(enemy.gameObject);
 			o.transform.SetParent(enemy.transform.parent);
 			o.transform.localScale = Vector3.one;
 
 			img = o.GetComponent<Image>();
 			EnemyImgLs.Add(img);
-		} else {
-			img = EnemyImgLs[index];
 		}
+		img = EnemyImgLs[index];
 
 		if (!img.gameObject.activeSelf) {
 			EnemyImgLs[index].gameObject.SetActive(true);
