@@ -177,6 +177,9 @@ public class TargetableObject : MonoBehaviour
         if (Random.Range(0f, 1f) > info.AttachStateRate*info.TriggerFactor) {
             return;
         }
+        if (info.Who == null) {
+            return;
+        }
         info.AttachState.Attach(this, info.Who.Value);
     }
 
@@ -300,7 +303,7 @@ public class TargetableObject : MonoBehaviour
         // With an absolute direction the x part becomes the power itself, so its sign and size
         // come from the hit, not from positions.
         if (info.AbsoluteKonkBackDir == true) {
-            dirvect.x = power;
+            dirvect.x = Mathf.Abs(power);
         }
         power = Mathf.Abs(power);
         // Over t = 0.3 s: power 3 gives a start speed of 20 and an acceleration of about 66.7.
