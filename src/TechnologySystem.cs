@@ -51,7 +51,10 @@ public class TechnologySystem : MonoBehaviour {
 		List<XmlNode> NL = NodeXml.GetNodes (xml , "TecLs/Tec");
 		foreach (XmlNode N in NL) {
 			int ID = (int)NodeXml.GetNodeVal (N , "ID");
-			GetTechnologyByID (ID).LoaxXml (N);
+			Data_Technology T = GetTechnologyByID (ID);
+			if (T != null) {
+				T.LoaxXml (N);
+			}
 		}
 	}
 
