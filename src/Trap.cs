@@ -50,7 +50,7 @@ public class Trap : DmgableObj {
 		// Any running Keep loop is stopped first, so repeated starts leave only one loop calling
 		// OnSwitchKeep.
 		StopCoroutine ("Keep");
-		StartCoroutine (Keep ());
+		StartCoroutine ("Keep");
 	}
 
 	public virtual void OnSwitchKeep(){

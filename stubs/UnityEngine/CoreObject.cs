@@ -91,9 +91,14 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Runtime.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Runtime.StopCoroutines(this, c => c == routine);
-        // Stops only coroutines that were started by name; every coroutine here is started from an
-        // IEnumerator, which has no name, so this stops nothing (as in the engine).
-        public void StopCoroutine(string methodName) { }
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var co = Runtime.StartCoroutine(this, (IEnumerator)Runtime.Call(this, Runtime.NoArg(GetType(), methodName), null));
+            if (co != null) co.m_Name = methodName;
+            return co;
+        }
+        // Stops only coroutines that were started by name, as in the engine.
+        public void StopCoroutine(string methodName) => Runtime.StopCoroutines(this, c => c.m_Name == methodName);
         public void StopAllCoroutines() => Runtime.StopCoroutines(this, c => true);
 
         public void Invoke(string methodName, float time) => Runtime.AddInvoke(this, methodName, time, -1);

@@ -9,6 +9,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
+        internal string m_Name;        // the method's name when started by name
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal object m_Wait;        // what the coroutine waits for (null = the next frame)
@@ -126,7 +127,7 @@ namespace UnityEngine
             return s_Methods[(type, name)] = l.ToArray();
         }
 
-        static MethodInfo NoArg(Type type, string name)
+        internal static MethodInfo NoArg(Type type, string name)
         {
             foreach (var m in Methods(type, name)) if (m.GetParameters().Length == 0) return m;
             return null;
