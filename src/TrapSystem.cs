@@ -37,11 +37,8 @@ public class TrapSystem : MonoBehaviour
             if (key != _t.Key)
                 continue;
 
-            // A match forwards the event to the trap and to every Trap below it.
-            foreach (var t in _t.GetComponentsInChildren<Trap>())
-            {
-                t.SendMessage("OnBoardDown", SendMessageOptions.DontRequireReceiver);
-            }
+            // A match forwards the event to that trap; nested traps are in the list themselves.
+            _t.SendMessage("OnBoardDown", SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -61,10 +58,7 @@ public class TrapSystem : MonoBehaviour
             if (key != _t.Key)
                 continue;
 
-            foreach (var t in _t.GetComponentsInChildren<Trap>())
-            {
-                t.SendMessage("OnBoardUp", SendMessageOptions.DontRequireReceiver);
-            }
+            _t.SendMessage("OnBoardUp", SendMessageOptions.DontRequireReceiver);
         }
     }
 
