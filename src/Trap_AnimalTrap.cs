@@ -77,6 +77,9 @@ public class Trap_AnimalTrap : Trap {
 			}
 			yield return 0;
 		}
+		if (shake.x > 0f) {
+			transform.position += shake;
+		}
 
 		animator.CrossFade("AnimalTrap_Close" , 0.05f);
 
