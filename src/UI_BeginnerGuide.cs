@@ -82,7 +82,11 @@ public class UI_BeginnerGuide : UI_UPBase
         StopAllCoroutines();
 
 		if (CurrentPlay != null)
+        {
         	CurrentPlay.Stop();
+            if (ViewLock.activeSelf)
+                SetViewLock(false);
+        }
         _end();
     }
 
