@@ -346,6 +346,7 @@ public class UI_HeroG_Store : UI_View {
     /// </summary>
     IEnumerator DrawGoods()
     {
+        int version = ++drawGoodsVersion;
         ClearGoodFields();
         Vector2 Pos = Vector2.zero;
 
@@ -380,6 +381,12 @@ public class UI_HeroG_Store : UI_View {
             // before the slider is reloaded.
             yield return 0;
 
+            if (version != drawGoodsVersion)
+            {
+                Destroy(newCom);
+                yield break;
+            }
+
             newCom.SetActive(true);
             scr.SetGood(item, this);
 
@@ -391,10 +398,20 @@ public class UI_HeroG_Store : UI_View {
 
             yield return 0;
 
+            if (version != drawGoodsVersion)
+            {
+                yield break;
+            }
+
             GoodSlider.LoadSubs();
         }
 
         yield return 0;
+
+        if (version != drawGoodsVersion)
+        {
+            yield break;
+        }
 
         // Checked again after the loop because the loop body never runs when no good matches.
         NoneGoodTip.SetActive(GoodFields.Count == 0);
@@ -481,6 +498,8 @@ public class UI_HeroG_Store : UI_View {
     }
 
     UI_HeroG_StoreTag CurrentTag;
+
+    int drawGoodsVersion;
 
 
     /// <summary>
