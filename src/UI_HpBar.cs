@@ -30,6 +30,11 @@ public class UI_HpBar : MonoBehaviour
         gameObject.SetActive(false);
 	}
 
+    void OnDestroy()
+    {
+        BarLs.Remove(this);
+    }
+
     /// <summary>
     /// Reapplies the legacy style each time bars are shown so a changed setting takes effect.
     /// </summary>
