@@ -272,6 +272,10 @@ public class UI_ItemFull : UI_View {
             // Every trash field waits one frame before being created, since these are destroyed
             // rather than pooled.
             yield return 0;
+            if (updateId != UpdateID_Trash)
+            {
+                break;
+            }
             field = FullField.Create(pos, i, this);
             FullFields.Add(field);
             FullItemSlider.LoadSubs();
