@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Building marker. Every instance ever enabled stays in a static list so UpdateAllTip can refresh
+/// Building marker. Every enabled instance stays in a static list until destroyed, so UpdateAllTip can refresh
 /// them all.
 /// </summary>
 public class UI_MissionBuildTip : MonoBehaviour {
@@ -19,6 +19,10 @@ public class UI_MissionBuildTip : MonoBehaviour {
             MainList.Add(this);
         }
         Display();
+    }
+    void OnDestroy()
+    {
+        MainList.Remove(this);
     }
     /// <summary>
     /// Deferred by 0.01 s, so the check runs after this frame's state changes.
