@@ -45,6 +45,7 @@ public class UI_StageSelect : UI_View_SupportGameGuide
     Vector3 initPos;
     int Select;
     bool isHuntingMode = true;
+    bool isPlaying;
 
     string ModeExpeditionText
     {
@@ -135,6 +136,7 @@ public class UI_StageSelect : UI_View_SupportGameGuide
     protected override void OnEnable()
     {
         base.OnEnable();
+        isPlaying = false;
         initPos = Teleport.transform.position;
         Vector3 v = initPos;
         // The teleport object is moved to z = -15 while the view is open, and OnDisable puts it
@@ -232,12 +234,15 @@ public class UI_StageSelect : UI_View_SupportGameGuide
     /// </summary>
     public void Play()
     {
+        if (isPlaying)
+            return;
 
         if (isStartable == false)
         {
             ItemInadequate.SetActive(true);
             return;
         }
+        isPlaying = true;
         StartCoroutine(DoPlay());
         
     }
