@@ -121,6 +121,11 @@ public class UI_StageSelectAltar : UI_View_SupportGameGuide
 
     public void OnItemSelect(Data_ItemMission item)
     {
+        if (item == null)
+        {
+            ItemSelectView.Display(this);
+            return;
+        }
         SelectItem = item;
         // The map card and both teleport cards show the same image.
         MapCard.sprite = TeleCard1.sprite = TeleCard2.sprite = item.DisplayMapCard;
