@@ -80,6 +80,7 @@ public class UnitSkin : MonoBehaviour {
 		if(AttachWeaponR != null)	DestroyImmediate(AttachWeaponR);
 		if (Hand_L != null) {
 			if (Skin_WeaponL != null) {
+				Hand_L.gameObject.SetActive (true);
 				if (Skin_WeaponL.AttachObject != null) {
 					AttachWeapon = (GameObject)GameObject.Instantiate (Skin_WeaponL.AttachObject);
 					AttachWeapon.transform.SetParent (Hand_L.transform);
@@ -95,13 +96,14 @@ public class UnitSkin : MonoBehaviour {
 					Hand_L.material.mainTexture = Skin_WeaponL.DisplayTexture;
 				}
 			} else {
-				// An empty slot deactivates the hand. It is not reactivated when a weapon is set
+				// An empty slot deactivates the hand. It is reactivated when a weapon is set
 				// later.
 				Hand_L.gameObject.SetActive (false);
 			}
 		}
 		if (Hand_R != null) {
 			if (Skin_WeaponR != null) {
+				Hand_R.gameObject.SetActive (true);
 				if (Skin_WeaponR.AttachObject != null) {
 					AttachWeaponR = (GameObject)GameObject.Instantiate (Skin_WeaponR.AttachObject);
 					AttachWeaponR.transform.SetParent (Hand_R.transform);
