@@ -101,11 +101,11 @@ public class User_Data {
         return DBLookToXML(MainData);
     }
     public string JSONToHero(string InValue) {
-        // The decoded text is read as a bare string array, and each string is split into the
+        // The decoded text is read as a HeroD object, and each Equip string is split into the
         // 9-field hero record.
         string Data = HeroCode.Decode(FWToHW(InValue));
 
-        List<string> MainData = JsonMapper.ToObject<List<string>>(Data);
+        List<string> MainData = JsonMapper.ToObject<HeroD>(Data).Equip;
 
         return HeroEqToXML(MainData);
     }
@@ -258,6 +258,9 @@ public class User_Data {
         R += "<HeroG>";
         for (int i = 0; i < InEquips.Count; i++) {
             string T = InEquips[i];
+            if (T == string.Empty || T == "NULL") {
+                continue;
+            }
             // _Cut uses only the first character of ";".
             string[] C = _Cut(T, ";");
 
@@ -894,10 +897,13 @@ public class User_Data {
                     "<ID>" + FWToHW(C1[0]) + "</ID>" +
                     "<Level>" + FWToHW(C1[1]) + "</Level>" +
                     "<Info>";
-                // A stage with no Info entries still splits into one empty piece, and indexing
-                // C3[1] on that piece throws.
+                // A stage with no Info entries still splits into one empty piece, which is
+                // skipped.
                 string[] C2 = _Cut(C1[2], FH.cut03);
                 for (int j = 0; j < C2.Length; j++) {
+                    if (C2[j] == string.Empty) {
+                        continue;
+                    }
                     string[] C3 = _Cut(C2[j], FH.cut01);
                     R +=
                     "<Stage>" +
@@ -931,9 +937,12 @@ public class User_Data {
             R += "<Shells>" + FWToHW(C1[0]) + "</Shells>";
         }
         R += "<BuildingLs>";
-        // An empty building list still splits into one piece and then fails at C3[1].
+        // An empty building list still splits into one empty piece, which is skipped.
         string[] C2 = _Cut(C1[1], FH.cut03);
         for (int i = 0; i < C2.Length; i++) {
+            if (C2[i] == string.Empty) {
+                continue;
+            }
             string[] C3 = _Cut(C2[i], FH.cut01);
             R +=
             "<Building>" +
