@@ -74,7 +74,7 @@ public class ValueBase
     }
 
     /// <summary>
-    /// "True"/"T…" in any case is true; otherwise the text must parse as an int, and only values
+    /// "True"/"T…" in any case is true and "False"/"F…" is false; otherwise the text must parse as an int, and only values
     /// above zero count as true.
     /// </summary>
     public static implicit operator bool(ValueBase d)
@@ -87,6 +87,10 @@ public class ValueBase
         if (s[0] == 'T')
         {
             return true;
+        }
+        if (s[0] == 'F')
+        {
+            return false;
         }
         int i = (int)d;
         if (i > 0)
@@ -151,7 +155,7 @@ public class ValueBase
             cut = ",,";
         }
 
-        string[] sd = StringUtility.Split(s, cut);
+        string[] sd = s.Length == 0 ? new string[0] : s.Split(new string[] { cut }, StringSplitOptions.None);
 
         foreach (string si in sd)
         {
@@ -160,7 +164,7 @@ public class ValueBase
         return outList.ToArray();
     }
     /// <summary>
-    /// If any element has a comma, every element is joined with ",," and each is passed through
+    /// If any element has a comma or is empty, every element is joined with ",," and each is passed through
     /// CharZip with ','.
     /// </summary>
     public static implicit operator ValueBase(string[] d)
@@ -170,7 +174,7 @@ public class ValueBase
         string cut = ",";
         foreach (var item in d)
         {
-            if (item.Contains(","))
+            if (item.Contains(",") || item.Length == 0)
             {
                 cut = ",,";
             }
@@ -197,7 +201,7 @@ public class ValueBase
         string[] sd = s.Substring(1, s.Length - 2).Split(',');
         foreach (string si in sd)
         {
-            list.Add(new ValueBase(si));
+            list.Add(float.Parse(si, System.Globalization.CultureInfo.InvariantCulture));
         }
         return list.ToArray();
     }
@@ -207,7 +211,7 @@ public class ValueBase
 
         foreach (float i in d)
         {
-            s += i + ",";
+            s += i.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
         }
         s = ArrayString(s.Substring(0, s.Length - 1));
         return new ValueBase(s);
