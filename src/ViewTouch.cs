@@ -129,7 +129,8 @@ public class ViewTouch : MonoBehaviour
                     {   //保持觸控中
                         touchTarget.target.OnInputStay();
                     }
-                    else if (test.phase == TouchPhase.Ended)
+                    else if (test.phase == TouchPhase.Ended ||
+                        test.phase == TouchPhase.Canceled)
                     {   //結束觸控
                         touchTarget.target.OnInputUp();
                         touchEventDel.Add(touchTarget);
