@@ -35,6 +35,7 @@ public class ViewerStreet : UI_View {
 	public List<Button> MoveCloseFunction=new List<Button>();
 	protected override void OnEnable(){
 		base.OnEnable();
+		isGoingUI=false;
 		SetCameraEnable(true);
 		Street.SetTouchable(true);
 		// The mission-complete display runs only when no home story plays.
