@@ -89,7 +89,7 @@ public class WeightDice<T>
         List<DiceFace> dels = new List<DiceFace>();
         foreach (DiceFace dc in faces)
         {
-            if ((object)dc.obj == (object)obj)
+            if (EqualityComparer<T>.Default.Equals(dc.obj, obj))
             {
                 dels.Add(dc);
             }
@@ -106,7 +106,7 @@ public class WeightDice<T>
     {
         foreach (DiceFace dc in faces)
         {
-            if ((object)dc.obj == (object)obj)
+            if (EqualityComparer<T>.Default.Equals(dc.obj, obj))
             {
                 return true;
             }
@@ -119,7 +119,7 @@ public class WeightDice<T>
     {
         foreach (DiceFace dc in faces)
         {
-            if ((object)dc.obj == (object)obj)
+            if (EqualityComparer<T>.Default.Equals(dc.obj, obj))
             {
                 return dc;
             }
