@@ -16,10 +16,15 @@ public class mission_Switch : MonoBehaviour {
         Target.SetActive(mission.isComplete);
     }
 
+    void OnDestroy()
+    {
+        ls.Remove(this);
+    }
+
     private static List<mission_Switch> ls = new List<mission_Switch>();
 
     /// <summary>
-    /// Refreshes every switch that was ever enabled, including ones now inactive.
+    /// Refreshes every not yet destroyed switch that was ever enabled, including ones now inactive.
     /// </summary>
     public static void UpdateDisplay()
     {
