@@ -40,9 +40,9 @@ public class EnemyGrass : Trap
             Summons.Summon();
             Count--;
         }
-        // Waits for the state length read right after the crossfade, which may still be the
-        // previous state.
-        AnimatorStateInfo state = ani.GetCurrentAnimatorStateInfo(0);
+        // Waits for the length of the state crossfaded to, read a frame later when it has begun.
+        yield return 0;
+        AnimatorStateInfo state = ani.IsInTransition(0) ? ani.GetNextAnimatorStateInfo(0) : ani.GetCurrentAnimatorStateInfo(0);
         for (float i = 0; i < state.length; i += Time.deltaTime) yield return 0;
 
         ani.CrossFade("Idle", 0.1f);
