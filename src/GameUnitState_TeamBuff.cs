@@ -114,7 +114,8 @@ public class GameUnitState_TeamBuff : GameUnitState
         else 
         {
             GameAI AI = GetComponent<GameAI>();
-            AI.TSARemove(this);
+            if (AI != null)
+                AI.TSARemove(this);
         }
     }
 
