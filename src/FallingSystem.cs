@@ -397,7 +397,7 @@ public class FallingSystem : MonoBehaviour
                 // tracked finger lifts.
                 if (touch.fingerId == DownTouchID)
                 {
-                    if (touch.phase == TouchPhase.Ended)
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         InputUp();
                         DownTouchID = -1;
