@@ -40,6 +40,17 @@ public class SettingsTests
         Assert.Equal(uploaded, ServerVersion(run));
     }
 
+    [Fact]
+    public void Settings_OpenedByTheBackKeyWhileABuildingOpensLeaveTheTownTappable()
+    {
+        using var run = new GameRun();
+        run.StartServer();
+        // The back key lands inside the 0.3 s the town waits before the portal opens.
+        string screen = run.Play(2, "device", StartTests.NewPlayer.Concat(new[] { "tap ViewerStreet.BtnTeleport", "key Escape", "wait 1",
+            "tap UI_SystemSetting.BackPev", "wait 1", "tap ViewerStreet.BtnTeleport", "wait 2" }).ToArray());
+        Assert.Contains("[StageName] Green Fields", Operator.After(screen, "[Title] Settings"));
+    }
+
     static (string, string) Setting(GameRun run) => (run.Pref("device", "GameSetting_isLagcyHpBar"), run.Pref("device", "GameSetting_BattleUI_Flip"));
 
     static int Version(string xml) => int.Parse(Regex.Match(xml, "<SaveVersion>(\\d+)</SaveVersion>").Groups[1].Value);
