@@ -81,8 +81,8 @@ public class StageSystem : MonoBehaviour {
 				xmlS.Add (i.XmlData ());
 			}
 		}
-		NodeXml xxx = new NodeXml ("StageLs", xmlS);
-		return new NodeXml ("StageSys",new NodeXml[]{xxx});
+		NodeXml stageLs = new NodeXml ("StageLs", xmlS);
+		return new NodeXml ("StageSys",new NodeXml[]{stageLs});
 	}
 	public static void Clear(){
 		foreach (var value in Stages.Values) {
