@@ -213,7 +213,7 @@ public class UI_Hatchery : UI_View_SupportGameGuide {
 			addCount = Mathf.Min(addCount, ItemSystem.ItemCount(item.Link.ID));
 			ItemSystem.CostItem(item.Link.ID, addCount);
 			EggSystem.CurrentItemCount += addCount;
-			Bar.Value = (float)EggSystem.CurrentItemCount;
+			Bar.Value = EggSystem.CurrentItemCount;
 			Effect.Play();
 			MainData.SaveXml();
 			DrawBorthCount();

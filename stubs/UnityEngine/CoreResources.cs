@@ -275,7 +275,7 @@ namespace UnityEngine
         static Object Reference(string s, Type t, GameObject root)
         {
             if (string.IsNullOrEmpty(s)) return null;
-            if (s[0] == '@') return Resources.Load(s.Substring(1), t == typeof(Object) ? typeof(Object) : t);
+            if (s[0] == '@') return Resources.Load(s.Substring(1), t);
             if (s[0] != '#' || root == null) { Debug.LogWarning("Resources: bad reference " + s); return null; }
             var tr = s.Length == 1 ? root.m_Transform : root.m_Transform.Find(s.Substring(1));
             if (tr == null) { Debug.LogWarning("Resources: no object " + s); return null; }
