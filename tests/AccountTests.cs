@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The account jobs against the server stand-in: save and load, mail and transfer, gems and unlocks, launch lock.</summary>
+/// <summary>The account's features against the server stand-in: save and load, mail and transfer, gems and unlocks, launch lock.</summary>
 public class AccountTests
 {
     static string[] Type(string view, string field, string handler, string text) => new[] { "set " + view + "." + field + " " + text, "tap " + view + "." + handler + " " + text };

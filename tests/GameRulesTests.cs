@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The rules that later jobs rest on and that run without a scene.</summary>
+/// <summary>The rules that the game's screens rest on and that run without a scene.</summary>
 public class GameRulesTests
 {
     static GameRulesTests()

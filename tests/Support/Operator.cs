@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 
 /// <summary>
-/// What the shop and message jobs share: the operator's edits of the server stand-in's state file
+/// What the shop and message tests share: the operator's edits of the server stand-in's state file
 /// between runs, and the typed lines of a returning player.
 /// </summary>
 static class Operator
