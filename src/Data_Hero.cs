@@ -177,8 +177,8 @@ public class Data_Hero : Data_Class{
     ///////英雄數值計算//////
     public override Damage GetAtk()
     {
-        // The weapon-master bonus scales only the flat equipment damage: B_DMG 10 with a
-        // multiplier of 0.5 adds 5.
+        // The weapon-master multiplier (1 plus 0.01 a level) scales only the flat equipment
+        // damage: B_DMG 10 at level 5 gives 10.5.
         Damage ma =AllEquipValues.B_DMG * Technology.Hero_WeaponMaster;
         Damage bh = Technology.Hero_BraveHeart_Damage;
         return (Atk + bh + ma) * (1 + AllEquipValues.P_DMG);

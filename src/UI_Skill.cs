@@ -38,9 +38,9 @@ public class UI_Skill : MonoBehaviour
         {
             Sound.Play("SkillCast");
             Skill.DoSkill(Value);
-            // Cooldown is counted down as currentTime rising back to CdTime, so setting it to
-            // CdTime here leaves no wait; the multipliers below only change how far above CdTime
-            // it starts, and Update clamps it down again.
+            // Cooldown is counted down as currentTime rising back to CdTime. It starts at CdTime
+            // times the unit's cooldown reduction (and the troops' one for other teams), so with no
+            // reduction the whole CdTime is waited; a skill without a team starts ready.
             currentTime = CdTime;
             if ((Value != null) && (Value.Team != null))
             {
