@@ -544,7 +544,7 @@ public class DynamicTarget : DynamicBehavior
     {
         if (!TargetisStart) return Vector3.zero;
         float lastTime = _TimeCount;
-        // Clamped so the final step ends exactly on TargetTime and the equality checks below can
+        // Clamped so the final step ends exactly on TargetTime and the equality check below can
         // match.
         _TimeCount = Mathf.Min(_TimeCount + daltaTime, TargetTime);
         float scale = _TimeCount / TargetTime;
