@@ -306,11 +306,13 @@ public class BuildingSystem : MonoBehaviour
 		return null;
 	}
 	/// <summary>
-	/// Relies on the enum value being the building's position in Buildings.
+	/// Relies on the enum value being the building's position in Buildings. HeroG_Store, the last
+	/// value, has no entry there and gives null.
 	/// </summary>
 	public static Data_Building GetBuildingData(BuildingType type)
 	{
-		return main.Buildings[(int)type];
+		var buildings = main.Buildings;
+		return (int)type < buildings.Length ? buildings[(int)type] : null;
 	}
 
 	

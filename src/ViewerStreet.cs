@@ -124,10 +124,10 @@ public class ViewerStreet : UI_View {
 			yield return 0;
 		}
 		// In edit mode the building editor opens with this building selected, instead of the
-		// building's own menu.
+		// building's own menu; a building with no skins (the store) opens nothing.
 		if(!isBuildEditing){
 			Bdata.OpenUI.DisplayAndSetBack(this);
-		}else{
+		}else if(BuildingSystem.GetBuildingData(Bdata.type)!=null){
 			BuindEditor.DisplayAndSetBack(this);
 			BuindEditor.SelectBuilding(Bdata.type);
 		}
