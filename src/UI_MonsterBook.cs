@@ -130,8 +130,8 @@ public class UI_MonsterBook : UI_View
     /// <param name="btn"></param>
     public void Btn_DisplayMonster(UI_MonsterBookMonsterBtn btn)
     {
-	// Scrolling is locked while a button is handled and is only re-enabled through
-	// OnColseDisplayMonster, which Hide on the displayer calls.
+	// Scrolling is locked while the displayer is open and re-enabled through
+	// OnColseDisplayMonster, which Hide on the displayer calls; a reward tap unlocks it at once.
 	Slider.enabled = false;
         // A completed monster whose badge is unclaimed pays the reward on this tap instead of
         // opening the preview; the next tap then shows the preview.
@@ -142,6 +142,7 @@ public class UI_MonsterBook : UI_View
             btn.BadgeIcon.SetActive(false);
             // Redrawing the button turns the kill count yellow now that the reward is claimed.
             btn.SetBook(btn.Monster);
+            Slider.enabled = true;
         }
         else
         {

@@ -60,7 +60,8 @@ public class BookTests
         {
             "tap UI_MonsterBook.DisplayAndSetBack ViewerStreet", "wait 1",
             "tap UI_MonsterBook.Btn_Select_Legend", "tap UI_MonsterBook.Btn_Select_Boss",
-            "tap UI_MonsterBook.Btn_DisplayMonster MonsterBtnAsset(Clone)", "tap UI_MonsterBook.Btn_DisplayMonster MonsterBtnAsset(Clone)",
+            "tap UI_MonsterBook.Btn_DisplayMonster MonsterBtnAsset(Clone)", "look UI_MonsterBook.Slider.enabled",
+            "tap UI_MonsterBook.Btn_DisplayMonster MonsterBtnAsset(Clone)",
             "tap UI_MonsterBook_DisplayMonster.Hide", "tap UI_MonsterBook.BackPev", "wait 1",
             "tap ViewerStreet.BtnSystemSetting", "tap UI_SystemSetting.BtnOpenExitCheck", "tap UI_SystemSetting.BtnExitGame", "wait 3",
         }).ToArray());
@@ -68,6 +69,8 @@ public class BookTests
         Assert.Contains("[MonsterName] King Slime\n[MonsterCount] 999/999", screen);
         Assert.DoesNotContain("Stone Golem", screen);
         Assert.Contains("[RewardViewInfo] Badges x 10", screen);
+        // Paying the reward opens no displayer, so the list stays scrollable.
+        Assert.Contains("UI_MonsterBook.Slider.enabled = True", screen);
         Assert.Contains("[MonsterCount] <color=yellow>999/999</color>", screen);
         Assert.Contains("[MonsterValue] <color=yellow>HP: </color>300", screen);
         Assert.Contains("[Txt_Badge] 10", screen);
