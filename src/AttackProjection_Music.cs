@@ -45,9 +45,17 @@ public class AttackProjection_Music : AttackProjection
         if (this.MakeExplosion == null)
 		{
 			HitInfo hitInfo = HitInfo.Get(this.Who.Unit, target.Unit);
+            for (int i = 0; i < this.Tags.Count; i++)
+            {
+                hitInfo.AddTag(this.Tags[i]);
+            }
 			hitInfo.KonkBack = this.KonkBack;
 			hitInfo.damage = this.Dmg;
+			hitInfo.isSkill = this.isSkill;
+            hitInfo.AttachState = AttachState;
+            hitInfo.AttachStateRate = this.StateRate;
             hitInfo.SpecialEfficacy = SpecialEfficacy;
+            hitInfo.TriggerFactor = this.TriggerFactor;
 			OnUnitGetHit.Main(hitInfo);
 		}
 		else
