@@ -21,6 +21,7 @@ public class AttackProjection : Projection
 	public float ExplosionShake = 0f;	
 	protected float TriggerFactor = 1;	
 	private bool isDetonated = false;	
+	private int checkHitRun;
 	public static List<AttackProjection> ActiveAttackProjections = new List<AttackProjection>();	
 	private List<GameAI> AIList = new List<GameAI>();	
 	private List<GameAI> DelAIList = new List<GameAI>();	
@@ -185,6 +186,7 @@ public class AttackProjection : Projection
 	/// </summary>
 	protected IEnumerator CheckHit(float time, Vector3 end, Vector3 AddForce, GameUnitState AttachState)
 	{
+		int run = ++this.checkHitRun;
 		this.AIList.Clear();
 		this.DelAIList.Clear();
 		for (int i = 0; i < GameAISystem.AIList.Count; i++)
@@ -218,6 +220,11 @@ public class AttackProjection : Projection
                             {
                                 this.OnHit(ai, AddForce, AttachState);
                                 this.DelAIList.Add(ai);
+                                // A hit that started a new check (a bounce) leaves the lists to it.
+                                if (run != this.checkHitRun)
+                                {
+                                    break;
+                                }
                                 if (this.OneHit)
                                 {
                                     this.Kill();
