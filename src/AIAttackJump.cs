@@ -27,18 +27,19 @@ public class AIAttackJump : AIAttack {
 		target += Vector3.left * Random.Range(-randRange, randRange);
 			
 		projection.Move (target, this.JumpHeight, time*this.JumpTimeScale);
-		// Gravity is switched off during the scripted jump and restored in MakeExplosion.
+		// Gravity is switched off during the scripted jump and restored in MakeExplosion, which runs
+		// even if the unit was disabled meanwhile.
 		gravity = projection.Gravity.Gravity;
 		projection.Gravity.Gravity = Vector3.zero;
 		Invoke ("MakeExplosion", time*this.JumpTimeScale);
 	}
 
 	/// <summary>
-	/// Runs when the jump ends; if the object was disabled first, gravity stays off.
+	/// Runs when the jump ends; if the object was disabled first, only gravity is restored.
 	/// </summary>
 	void MakeExplosion () {
-		if(!(isActiveAndEnabled))return;
 		projection.Gravity.Gravity = gravity;
+		if(!(isActiveAndEnabled))return;
 		// Carries the last frame's vertical speed, the Ydeff measured in Update, into the gravity
 		// force so the fall goes on smoothly.
 		projection.Gravity.GraviteForce.y = Ydeff/Time.unscaledDeltaTime;
