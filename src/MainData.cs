@@ -277,7 +277,7 @@ public class MainData : MonoBehaviour {
 	/// Each currency is stored as two scaled shares. Gem uses slots 0 and 3, Badge 1 and 4, Money 2
 	/// and 5, and FakeValueData keeps the plain value for comparison.
 	/// </summary>
-	static int[] GameValueData = new int[6];
+	static long[] GameValueData = new long[6];
 	static int[] FakeValueData = new int[3]; // Gem Badge Money
 
     public static void SetGem(int gem) {
@@ -293,7 +293,7 @@ public class MainData : MonoBehaviour {
 		get{
 			// Decodes the two shares. Gem 1000 split as 400 and 600 is stored as 86800 and
 			// -190200, and 86800/217 + (-190200)/-317 gives 400 + 600 = 1000.
-			int value  = GameValueData[0] / 217 + GameValueData[3] / -317;
+			int value  = (int)(GameValueData[0] / 217 + GameValueData[3] / -317);
 			// A decoded value that differs from the plain copy means one array changed without the
 			// other, and it is reported.
 			if( value != FakeValueData[0] )
@@ -301,9 +301,7 @@ public class MainData : MonoBehaviour {
 			return value;
 		}
 		set{
-			// The cap keeps the scaled shares inside int range: 99999999 × 317 is about 3.2e10, so
-			// the cap alone does not bound the larger factors, and the random split is what keeps
-			// each share smaller.
+			// The shares are longs: a capped 99999999 × 317 is about 3.2e10, beyond int range.
 			value = Mathf.Min( value,99999999);
 			FakeValueData[0] = value;
 			// Random.Range(int, int) excludes the maximum, so the first share is below value and
@@ -333,7 +331,7 @@ public class MainData : MonoBehaviour {
 		get{
 			// Badge uses its own factors, -717 and 617. The decode divisors must match the
 			// multipliers in the setter below.
-			int value = GameValueData[1] / -717 + GameValueData[4] / 617;
+			int value = (int)(GameValueData[1] / -717 + GameValueData[4] / 617);
 			if( value != FakeValueData[1] )
 				HeroG_Process.HaHa_IamCheater(HeroG_Process.HeroKey+"_modify:Badge="+FakeValueData[1]);
 			return value;
@@ -394,7 +392,7 @@ public class MainData : MonoBehaviour {
 	{
 		get{
 			// Money uses the factors 617 and -727, and they must match the setter.
-			int value = GameValueData[2] / 617 + GameValueData[5] / -727;
+			int value = (int)(GameValueData[2] / 617 + GameValueData[5] / -727);
 			if( value != FakeValueData[2] )
 				HeroG_Process.HaHa_IamCheater(HeroG_Process.HeroKey+"_modify:Money="+FakeValueData[2]);
 			return value;

@@ -42,6 +42,12 @@ public class GameRulesTests
         Assert.True(MainData.CostBadge(5));
         Assert.False(MainData.CostBadge(1));
         Assert.Equal(0, MainData.GetBadge());
+        // Balances in the tens of millions keep their value through the scaled shares.
+        MainData.AddMoney(50000000);
+        MainData.AddBadge(50000000);
+        Assert.True(MainData.CostMoney(10000000));
+        Assert.Equal(40000040, MainData.GetMoney());
+        Assert.Equal(50000000, MainData.GetBadge());
     }
 
     [Fact]
