@@ -130,9 +130,6 @@ public class UI_MonsterBook : UI_View
     /// <param name="btn"></param>
     public void Btn_DisplayMonster(UI_MonsterBookMonsterBtn btn)
     {
-	// Scrolling is locked while the displayer is open and re-enabled through
-	// OnColseDisplayMonster, which Hide on the displayer calls; a reward tap unlocks it at once.
-	Slider.enabled = false;
         // A completed monster whose badge is unclaimed pays the reward on this tap instead of
         // opening the preview; the next tap then shows the preview.
         if (btn.Monster.isComplete && !btn.Monster.isGetReward)
@@ -142,10 +139,12 @@ public class UI_MonsterBook : UI_View
             btn.BadgeIcon.SetActive(false);
             // Redrawing the button turns the kill count yellow now that the reward is claimed.
             btn.SetBook(btn.Monster);
-            Slider.enabled = true;
         }
         else
         {
+            // Scrolling is locked while the displayer is open and re-enabled through
+            // OnColseDisplayMonster, which Hide on the displayer calls.
+            Slider.enabled = false;
             //顯示怪物
             Displayer.Display(btn.Monster,this);
         }
